@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BlockBufferManager : Singleton<BlockBufferManager>
+{
+    protected BlockBufferManager() { }
+}

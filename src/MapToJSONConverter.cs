@@ -1,0 +1,10 @@
+using UnityEngine;
+using JsonFx.Json;
+
+/// <summary>
+/// Holds map data as raw JSON text in a serialized string field.
+/// </summary>
+public class MapToJSONConverter : MonoBehaviour
+{
+	public string JSONString;
+}
