@@ -1,7 +1,7 @@
 using UnityEngine;
 using JsonFx.Json;
 using System;
-using DefineType;
+using static DefineType;
 
 public class BalanceDataManager : Singleton<BalanceDataManager>
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MaterialUI;
-using Doozy.Engine.UI;
 using DG.Tweening;
 
 public class Button_Rank: MonoBehaviour

@@ -449,7 +449,7 @@ public class Dove : Photon.PunBehaviour {
             if (Singleton<GameTimelineManager>.Instance.rxPropertyState.Value == GameTimelineManager.State.GamePlay)
             {
                 if (Singleton<GameStartManager>.Instance.CurrentGameStartType
-                    == GameStartManager.GameStartType.Single)
+                    == GameStartManager.GameStartType.Online)
                 {
                     if (PhotonNetwork.isMasterClient)
                     {

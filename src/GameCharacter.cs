@@ -108,6 +108,14 @@ public class GameCharacter : Photon.MonoBehaviour
         Touch
     }
 
+    // Rotate's index: 0 is movement, 4 the automatic turn; the attack turns name theirs here.
+    public static class RotateState
+    {
+        public const int MoveRotationPos_To_TargetRotation = 1;
+        public const int MoveRotationPos_To_TargetRotation_Slow = 2;
+        public const int MoveRotationPos_To_TargetRotation_Immediate = 3;
+    }
+
     public void SetState (State s)
     {
         CurrentState = s;

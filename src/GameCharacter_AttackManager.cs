@@ -310,7 +310,7 @@ public class GameCharacter_AttackManager : MonoBehaviour
                 {
                     // A swing at nothing happens only while the D-pad is idle, so moving players
                     // do not stop to swing.
-                    if (gameCharacter.CurrentDPadState == GameCharacter.DPadState.Idle)
+                    if (gameCharacter.CurrentDPadState == GameCharacter.DPadState.None)
                     {
                         PlayAttackMotion();
                     }

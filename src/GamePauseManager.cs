@@ -5,7 +5,7 @@ public class GamePauseManager : MonoBehaviour
     private void OnApplicationPause(bool pauseStatus)
     {
         print("OnApplicationPause / " + pauseStatus);
-        if (pauseStatus && Singleton<GameTimelineManager>.Instance.rxPropertyState.Value == GameTimelineManager.State.GamePlay && Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.CompetitionRoom && PhotonNetwork.isMasterClient)
+        if (pauseStatus && Singleton<GameTimelineManager>.Instance.rxPropertyState.Value == GameTimelineManager.State.GamePlay && Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online && PhotonNetwork.isMasterClient)
         {
             var playerList = PhotonNetwork.playerList;
             if (playerList != null && playerList.Length > 1)

@@ -79,14 +79,14 @@ public class GameStartManager : Singleton<GameStartManager>
     }
 
     /// <summary>
-    /// Runs when the ghost-play request returns; only OK or AlreadyUser continue to connecting
+    /// Runs when the ghost-play request returns; only Success or AlreadyUser continue to connecting
     /// Photon, any other code leaves the loading view as it was.
     /// </summary>
     public void Protocol_GetGhostPlay_Complete(DefineType.ResponseCode rCode, string rDataStr)
     {
         if (StaticSet.Instance.IsLog) { print("Protocol_GetGhostPlay_Complete()"); }
 
-        if (rCode == DefineType.ResponseCode.OK || rCode == DefineType.ResponseCode.AlreadyUser)
+        if (rCode == DefineType.ResponseCode.Success || rCode == DefineType.ResponseCode.AlreadyUser)
         {
             RES_GetGhostPlay res_getGhostPlay = JsonFx.Json.JsonReader.Deserialize<RES_GetGhostPlay>(rDataStr);
             ghostData = res_getGhostPlay;

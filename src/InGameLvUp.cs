@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Photon;
 
 /// <summary>
 /// In-game experience bar and skill-up panel; at most one of the two is active at a time.

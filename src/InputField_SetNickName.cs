@@ -1,5 +1,4 @@
 using MiniGame;
-using Photon;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -72,7 +71,7 @@ public class InputField_SetNickName : MonoBehaviour
 
     public void Protocol_RegistNickName_Complete(DefineType.ResponseCode rCode, string rDataStr)
     {
-        if (rCode == DefineType.ResponseCode.OK)
+        if (rCode == DefineType.ResponseCode.Success)
         {
             RES_RegistNickName res_registnickname = JsonFx.Json.JsonReader.Deserialize<RES_RegistNickName>(rDataStr);
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 using JsonFx.Json;
 using CodeStage.AntiCheat.ObscuredTypes;
 using MiniGame;

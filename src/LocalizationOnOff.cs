@@ -1,5 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Shows this object only when the device language, narrowed to English or Korean, matches

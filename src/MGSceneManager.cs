@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using DefineType;
+using static DefineType;
 
 /**
  * Scene 컨트롤 클래스

@@ -1,7 +1,6 @@
 using UnityEngine;
 using JsonFx.Json;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 using MiniGame;
 using CodeStage.AntiCheat.ObscuredTypes;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using DarkTonic.MasterAudio;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using UniRx;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MaterialUI;
-using Doozy.Engine.UI;
 
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;

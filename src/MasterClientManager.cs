@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Photon;
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -120,7 +119,7 @@ public class MasterClientManager : MonoBehaviour
             datas.Add(1);
             datas.Add(worldPosition);
 
-            if (GameStartManager.Instance.CurrentGameStartType == GameStartManager.GameStartType.Battle)
+            if (GameStartManager.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
             {
                 datas.Add(GamePlay.Instance.aiManager.NickNames[aiIndex]);
                 aiIndex += 1;

@@ -4,7 +4,6 @@ using UniRx;
 using DG.Tweening;
 using Photon;
 using System.Linq;
-using UnityStandardAssets.ImageEffects;
 
 #region User script bind
 public class Mob : PunBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BansheeGz.BGDatabase;
 using DG.Tweening;
 using UniRx;
 using PathologicalGames;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using JsonFx.Json;
-using DefineType;
+using static DefineType;
 
 namespace MiniGame
 {

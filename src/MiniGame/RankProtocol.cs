@@ -1,11 +1,7 @@
 using System;
 using UnityEngine;
-using MaterialUI;
-using Doozy.Engine.UI;
-using TT;
 using DG.Tweening;
 using TMPro;
-using Facebook.Unity;
 using UnityEngine.UI;
 
 namespace MiniGame

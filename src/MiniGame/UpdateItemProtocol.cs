@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MaterialUI;
-using Doozy.Engine.UI;
-using TT;
 using DG.Tweening;
 using TMPro;
-using Facebook.Unity;
 using UnityEngine.UI;
 
 namespace MiniGame

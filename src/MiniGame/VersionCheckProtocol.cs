@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using MaterialUI;
-using Doozy.Engine.UI;
-using TT;
 using DG.Tweening;
 using TMPro;
 

@@ -1,0 +1,27 @@
+// Stand-in for UniRx's ObservableWWW: GetWWW starts a UnityEngine.WWW when subscribed and, on the
+// frame loop, sends it once it is done (then completes), or an error when it failed.
+using System;
+using UnityEngine;
+using Rx = System.Reactive.Linq.Observable;
+
+namespace UniRx
+{
+	public static class ObservableWWW
+	{
+		public static IObservable<WWW> GetWWW (string url)
+		{
+			return Rx.Create<WWW> (observer => {
+				var www = new WWW (url);
+				return FrameLoop.Add (FrameCountType.Update, () => {
+					if (!www.isDone) return true;
+					if (!string.IsNullOrEmpty (www.error)) observer.OnError (new Exception (url + ": " + www.error));
+					else {
+						observer.OnNext (www);
+						observer.OnCompleted ();
+					}
+					return false;
+				});
+			});
+		}
+	}
+}
