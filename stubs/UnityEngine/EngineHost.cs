@@ -139,6 +139,9 @@ namespace UnityEngine
 
 		internal static void Watch (MonoBehaviour m) { if (!invokers.Contains (m)) invokers.Add (m); }
 
+		/// <summary>Every live root object of the loaded scenes, DontDestroyOnLoad ones included.</summary>
+		public static GameObject [] RootObjects () { return objects.Where (o => !o.destroyed && o.transform.parent == null).ToArray (); }
+
 		internal static IEnumerable<GameObject> LiveObjects () { return objects.Where (o => !o.destroyed).ToArray (); }
 
 		internal static void Register (GameObject go) { objects.Add (go); }

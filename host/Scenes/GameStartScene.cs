@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class GameStartScene
+{
+	public static void Build ()
+	{
+	}
+}

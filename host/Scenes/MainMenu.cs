@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class MainMenu
+{
+	public static void Build ()
+	{
+	}
+}

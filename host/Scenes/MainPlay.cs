@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class MainPlay
+{
+	public static void Build ()
+	{
+	}
+}
