@@ -1,24 +1,15 @@
 // Stand-in for UnityEngine.Matrix4x4: a 4x4 float matrix (row, column) acting on column vectors,
-// with TRS, point/vector transforms, inverse and the projection builders.
+// with point transforms, inverse and the projection builders.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Matrix4x4 : IEquatable<Matrix4x4>
+    public struct Matrix4x4
     {
         public float m00, m01, m02, m03;
         public float m10, m11, m12, m13;
         public float m20, m21, m22, m23;
         public float m30, m31, m32, m33;
-
-        public Matrix4x4(Vector4 column0, Vector4 column1, Vector4 column2, Vector4 column3)
-        {
-            m00 = column0.x; m01 = column1.x; m02 = column2.x; m03 = column3.x;
-            m10 = column0.y; m11 = column1.y; m12 = column2.y; m13 = column3.y;
-            m20 = column0.z; m21 = column1.z; m22 = column2.z; m23 = column3.z;
-            m30 = column0.w; m31 = column1.w; m32 = column2.w; m33 = column3.w;
-        }
 
         // Column-major index: row + column * 4.
         public float this[int index]
@@ -89,31 +80,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector4 GetColumn(int index) { return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]); }
-        public Vector4 GetRow(int index) { return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]); }
-
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x; this[1, index] = column.y; this[2, index] = column.z; this[3, index] = column.w;
-        }
-
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x; this[index, 1] = row.y; this[index, 2] = row.z; this[index, 3] = row.w;
-        }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 t = new Matrix4x4();
-                for (int r = 0; r < 4; r++)
-                    for (int c = 0; c < 4; c++)
-                        t[r, c] = this[c, r];
-                return t;
-            }
-        }
-
         public Matrix4x4 inverse { get { return Inverse(this); } }
 
         // Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero.
@@ -147,44 +113,6 @@ namespace UnityEngine
                 for (int c = 0; c < 4; c++)
                     result[r, c] = (float)a[r, 4 + c];
             return result;
-        }
-
-        // Translation, then rotation, then scale applied to a point: T * R * S.
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            Matrix4x4 m = Rotate(q);
-            m.m00 *= s.x; m.m10 *= s.x; m.m20 *= s.x;
-            m.m01 *= s.y; m.m11 *= s.y; m.m21 *= s.y;
-            m.m02 *= s.z; m.m12 *= s.z; m.m22 *= s.z;
-            m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
-            return m;
-        }
-
-        public static Matrix4x4 Translate(Vector3 vector)
-        {
-            Matrix4x4 m = identity;
-            m.m03 = vector.x; m.m13 = vector.y; m.m23 = vector.z;
-            return m;
-        }
-
-        public static Matrix4x4 Scale(Vector3 vector)
-        {
-            Matrix4x4 m = identity;
-            m.m00 = vector.x; m.m11 = vector.y; m.m22 = vector.z;
-            return m;
-        }
-
-        public static Matrix4x4 Rotate(Quaternion q)
-        {
-            float x = q.x * 2f, y = q.y * 2f, z = q.z * 2f;
-            float xx = q.x * x, yy = q.y * y, zz = q.z * z;
-            float xy = q.x * y, xz = q.x * z, yz = q.y * z;
-            float wx = q.w * x, wy = q.w * y, wz = q.w * z;
-            Matrix4x4 m = identity;
-            m.m00 = 1f - (yy + zz); m.m01 = xy - wz; m.m02 = xz + wy;
-            m.m10 = xy + wz; m.m11 = 1f - (xx + zz); m.m12 = yz - wx;
-            m.m20 = xz - wy; m.m21 = yz + wx; m.m22 = 1f - (xx + yy);
-            return m;
         }
 
         // Camera-style projections (right-handed view space, clip z in -1..1).
@@ -223,24 +151,6 @@ namespace UnityEngine
             return new Vector3(x * w, y * w, z * w);
         }
 
-        // Transforms a point by the affine part only.
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(
-                m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        // Transforms a direction (no translation).
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(
-                m00 * v.x + m01 * v.y + m02 * v.z,
-                m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {
             Matrix4x4 m = new Matrix4x4();
@@ -248,36 +158,6 @@ namespace UnityEngine
                 for (int c = 0; c < 4; c++)
                     m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
             return m;
-        }
-
-        public static Vector4 operator *(Matrix4x4 a, Vector4 v)
-        {
-            return new Vector4(
-                a.m00 * v.x + a.m01 * v.y + a.m02 * v.z + a.m03 * v.w,
-                a.m10 * v.x + a.m11 * v.y + a.m12 * v.z + a.m13 * v.w,
-                a.m20 * v.x + a.m21 * v.y + a.m22 * v.z + a.m23 * v.w,
-                a.m30 * v.x + a.m31 * v.y + a.m32 * v.z + a.m33 * v.w);
-        }
-
-        public static bool operator ==(Matrix4x4 a, Matrix4x4 b)
-        {
-            for (int i = 0; i < 16; i++) if (a[i] != b[i]) return false;
-            return true;
-        }
-
-        public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
-
-        public bool Equals(Matrix4x4 other) { return this == other; }
-        public override bool Equals(object other) { return other is Matrix4x4 && Equals((Matrix4x4)other); }
-        public override int GetHashCode() { return GetColumn(0).GetHashCode() ^ (GetColumn(1).GetHashCode() << 2) ^ (GetColumn(2).GetHashCode() >> 2) ^ (GetColumn(3).GetHashCode() >> 1); }
-
-        public override string ToString()
-        {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            string s = "";
-            for (int r = 0; r < 4; r++)
-                s += this[r, 0].ToString("F5", c) + "\t" + this[r, 1].ToString("F5", c) + "\t" + this[r, 2].ToString("F5", c) + "\t" + this[r, 3].ToString("F5", c) + "\n";
-            return s;
         }
     }
 }

@@ -1,25 +1,10 @@
 // Stand-in for UnityEngine.Random: the engine's static random numbers, backed by System.Random
-// (Range with ints excludes max, with floats includes it; seed restarts the sequence).
-using System;
-
+// (Range with ints excludes max, with floats includes it).
 namespace UnityEngine
 {
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int currentSeed;
-
-        public static int seed
-        {
-            get { return currentSeed; }
-            set { InitState(value); }
-        }
-
-        public static void InitState(int seed)
-        {
-            currentSeed = seed;
-            rng = new System.Random(seed);
-        }
 
         // A float in [0, 1], both ends included.
         public static float value
@@ -36,43 +21,6 @@ namespace UnityEngine
             if (min < max) return rng.Next(min, max);
             if (min == max) return min;
             return max + 1 + rng.Next(0, min - max);
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = insideUnitSphere;
-                    float sqr = v.sqrMagnitude;
-                    if (sqr > 1E-6f) return v / (float)Math.Sqrt(sqr);
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
         }
     }
 }
