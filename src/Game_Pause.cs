@@ -36,6 +36,8 @@ public class Game_Pause : MonoBehaviour
 
         Singleton<GameSoundManager>.Instance.PlayClick();
 
+        PhotonNetwork.Disconnect();
+
         Singleton<GameStartManager>.Instance.ResetGame();
 
         GamePlay.Instance.Camera_0_FSM.SetState("Set_Camera");

@@ -76,7 +76,7 @@ public class TORDALIO_NetworkManager : Photon.MonoBehaviour
 
         if (PhotonNetwork.isMasterClient)
         {
-            if(Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Offline)
+            if(Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
             {
                 foreach(string j in Singleton<GameStartManager>.Instance.ghostData.NickNameList)
                 {

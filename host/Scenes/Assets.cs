@@ -5,5 +5,7 @@ public static class Assets
 {
 	public static void Register ()
 	{
+		MenuAssets.Register ();
+		MatchAssets.Register ();
 	}
 }

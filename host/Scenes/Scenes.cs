@@ -22,7 +22,7 @@ public static class Scenes
 	{
 		Kit.Begin ();
 		build ();
-		foreach (GameObject root in SceneManager.GetActiveScene ().GetRootGameObjects ().Concat (Kit.Roots ()).Distinct ().ToArray ())
+		foreach (GameObject root in SceneManager.GetSceneAt (SceneManager.sceneCount - 1).GetRootGameObjects ().Concat (Kit.Roots ()).Distinct ().ToArray ())
 			foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour> (true))
 				if (m.GetType ().Assembly == typeof (Main).Assembly) Kit.Fill (m);
 	}

@@ -115,6 +115,7 @@ namespace UnityEngine
 			lock (tracked) tracked.Clear ();
 			SceneManager.ResetScenes ();
 			Time.ResetClock ();
+			Application.isQuitting = false;
 		}
 
 		static bool Live (MonoBehaviour m) { return !m.destroyed && m.enabled && m.gameObject.activeInHierarchy; }

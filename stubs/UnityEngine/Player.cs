@@ -79,10 +79,10 @@ namespace UnityEngine
 
 		public static string persistentDataPath { get { Directory.CreateDirectory (dataPath); return dataPath; } }
 
-		/// <summary>The host's save folder.</summary>
+		/// <summary>The host's save folder, made absolute as Unity's always is (the game builds file:// URLs on it).</summary>
 		public static void SetPersistentDataPath (string path)
 		{
-			dataPath = path;
+			dataPath = Path.GetFullPath (path);
 			PlayerPrefs.Reload ();
 		}
 
@@ -94,7 +94,7 @@ namespace UnityEngine
 
 		public static bool isPlaying { get { return true; } }
 
-		public static bool isQuitting { get; private set; }
+		public static bool isQuitting { get; internal set; }
 
 		public static void OpenURL (string url) { Debug.Log ("Application.OpenURL: " + url); }
 
