@@ -23,7 +23,7 @@ public class CharacterFXPositonController : MonoBehaviour
         if (Position_FxGun != null)
         {
             var len = Position_FxGun.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 // Only instances the "PoolManager" pool reports as spawned are despawned. Other
                 // children are left for the detach pass below.
@@ -36,7 +36,7 @@ public class CharacterFXPositonController : MonoBehaviour
             // childCount is read again because despawning may move instances out of this
             // transform.
             len = Position_FxGun.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 Position_FxGun.GetChild(i).SetParent(null);
             }
@@ -45,7 +45,7 @@ public class CharacterFXPositonController : MonoBehaviour
         if (Position_FxDash != null)
         {
             var len = Position_FxDash.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 if (PoolManager.Pools["PoolManager"].IsSpawned(Position_FxDash.GetChild(i)))
                 {
@@ -54,7 +54,7 @@ public class CharacterFXPositonController : MonoBehaviour
             }
 
             len = Position_FxDash.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 Position_FxDash.GetChild(i).SetParent(null);
             }
@@ -63,7 +63,7 @@ public class CharacterFXPositonController : MonoBehaviour
         if (Position_FxHit != null)
         {
             var len = Position_FxHit.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 if (PoolManager.Pools["PoolManager"].IsSpawned(Position_FxHit.GetChild(i)))
                 {
@@ -72,7 +72,7 @@ public class CharacterFXPositonController : MonoBehaviour
             }
 
             len = Position_FxHit.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 Position_FxHit.GetChild(i).SetParent(null);
             }
@@ -81,7 +81,7 @@ public class CharacterFXPositonController : MonoBehaviour
         if (Position_FxHeal != null)
         {
             var len = Position_FxHeal.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 if (PoolManager.Pools["PoolManager"].IsSpawned(Position_FxHeal.GetChild(i)))
                 {
@@ -90,7 +90,7 @@ public class CharacterFXPositonController : MonoBehaviour
             }
 
             len = Position_FxHeal.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 Position_FxHeal.GetChild(i).SetParent(null);
             }
@@ -99,7 +99,7 @@ public class CharacterFXPositonController : MonoBehaviour
         if (Position_FxLvUp != null)
         {
             var len = Position_FxLvUp.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 if (PoolManager.Pools["PoolManager"].IsSpawned(Position_FxLvUp.GetChild(i)))
                 {
@@ -108,7 +108,7 @@ public class CharacterFXPositonController : MonoBehaviour
             }
 
             len = Position_FxLvUp.childCount;
-            for (int i = 0; i < len; i++)
+            for (int i = len - 1; i >= 0; i--)
             {
                 Position_FxLvUp.GetChild(i).SetParent(null);
             }

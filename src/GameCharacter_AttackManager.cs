@@ -48,12 +48,12 @@ public class GameCharacter_AttackManager : MonoBehaviour
     }
 	
 	/// <summary>
-	/// The kill is counted locally before the damage is sent, by assuming the hit removes exactly
-	/// ATK_Base HP; e.g. CurrentHP 30 with ATK_Base 30 counts, 31 does not.
+	/// The kill is counted locally before the damage is sent, as the hit removes ATK_Base less the
+	/// target's DEF_Base; e.g. CurrentHP 28 with ATK_Base 30 and DEF_Base 2 counts, 29 does not.
 	/// </summary>
 	public void AddDamage(string name){
 		// Requires TargetGO to be non-null and to carry an EnergyController.
-		if(gameCharacter.TargetGO.GetComponent<EnergyController>().CurrentHP  <= gameCharacter.characterBalanceController.ATK_Base) {
+		if(gameCharacter.TargetGO.GetComponent<EnergyController>().CurrentHP  <= gameCharacter.characterBalanceController.ATK_Base - gameCharacter.TargetGO.GetComponent<EnergyController>().DEF_Base) {
 			gameCharacter.gameCharacterStatusInfo.KillCount++;
 		}
 		gameCharacter.gameCharacterPhotonController.Attack(name,gameCharacter.characterBalanceController.ATK_Base);

@@ -51,6 +51,8 @@ public class GameClearManager : Singleton<GameClearManager>
 
             if (Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
             {
+                // The rating prompt compares this match's score with the best kept before it.
+                Singleton<GameScoreManager>.Instance.currentScore = GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.StarPoint;
                 Main.Instance.result_Comment_1_Panel.Show();
                 result_Panel.Show();
             }

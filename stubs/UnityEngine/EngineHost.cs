@@ -231,10 +231,12 @@ namespace UnityEngine
 			} else obj.destroyed = true;
 		}
 
+		/// <summary>A parent's OnDestroy runs before its children go, so that it can still reach them
+		/// and move some away (as the game's scripts hand pooled effects back).</summary>
 		static void DestroyTree (GameObject go)
 		{
-			foreach (Transform child in go.transform.children.ToArray ()) DestroyTree (child.gameObject);
 			foreach (Component c in go.components.ToArray ()) Forget (c);
+			foreach (Transform child in go.transform.children.ToArray ()) DestroyTree (child.gameObject);
 			go.destroyed = true;
 			objects.Remove (go);
 		}
