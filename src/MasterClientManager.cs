@@ -121,13 +121,14 @@ public class MasterClientManager : MonoBehaviour
 
             if (GameStartManager.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
             {
-                datas.Add(GamePlay.Instance.aiManager.NickNames[aiIndex]);
-                aiIndex += 1;
-
+                // Wrapped before use: an offline match leaves the index past the end of the list.
                 if (GamePlay.Instance.aiManager.NickNames.Count <= aiIndex)
                 {
                     aiIndex = 0;
                 }
+
+                datas.Add(GamePlay.Instance.aiManager.NickNames[aiIndex]);
+                aiIndex += 1;
             }
             else
             {

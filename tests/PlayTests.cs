@@ -11,10 +11,6 @@ using Xunit;
 /// </summary>
 public class PlayTests : GameTest
 {
-	readonly Xunit.Abstractions.ITestOutputHelper o;
-	public PlayTests (Xunit.Abstractions.ITestOutputHelper o) { this.o = o; }
-	static string P (Vector3 v) { return $"({v.x:0.00},{v.y:0.00},{v.z:0.00})"; }
-
 	static GamePlay Play { get { return GamePlay.Instance; } }
 
 	static GameCharacter Player { get { return Play.gameController.gameCharacter; } }
@@ -184,6 +180,7 @@ public class PlayTests : GameTest
 		Do ("click Button_SkillAttack");
 		Assert.Equal (24, Player.characterBalanceController.ATK_Base);
 		Assert.Contains ("InGameLvUp/Exp/Lv_Value \"LV 2\"", Do ("screen"));
+		Assert.DoesNotContain ("Exception", string.Join ("\n", Game.Log));
 	}
 
 	[Fact]
@@ -205,8 +202,8 @@ public class PlayTests : GameTest
 		mobs [0].Attack (ai.name, energy.MaxHP - 19 + energy.DEF_Base);
 		Assert.Equal (19, energy.CurrentHP);
 
-		// Shot down by the player: one kill, the kill message, half its 4 stars dropped, its row gone
-		// from the rank board, and 5 s later the AI player itself.
+		// Shot down by the player (HP at 0, not below): one kill, the kill message, half its 4 stars
+		// dropped, its row gone from the rank board, and 5 s later the AI player itself.
 		int stars = Play.StarPointPos.childCount;
 		Do ("move 0 -1");
 		Do ("wait 0.5");
@@ -215,7 +212,9 @@ public class PlayTests : GameTest
 		Do ("attack on");
 		Do ("wait 2");
 		Do ("attack off");
+		Do ("move 0 1");
 		Assert.Equal (GameCharacter.State.Death, ai.CurrentState);
+		Assert.Equal (0, energy.CurrentHP);
 		Assert.Equal (1, (int)Player.gameCharacterStatusInfo.KillCount);
 		string screen = Do ("screen");
 		Assert.Contains ("GamePlayRank/KillMessage \"Guest1001 defeated " + name + "\"", screen);
@@ -224,12 +223,11 @@ public class PlayTests : GameTest
 		Do ("wait 5");
 		Assert.True (ai == null);
 
-		// Put by a mob and let go, another AI player fights it.
+		// Put by a mob, away from the player gone back to the north wall, and let go, another AI
+		// player fights it.
 		ai = AIs [0];
 		ai.transform.position = mobs.First (m => m.MobID == 20300).transform.position + new Vector3 (2f, 0f, 0f);
 		ai.user_AIAgent.StartAI ();
-		o.WriteLine ("mob " + P(mobs.First (m => m.MobID == 20300).transform.position) + " type " + ai.CurrentChracterType + " fov " + ai.gameCharacter_AttackManager.attackArea.FieldOfViewRange);
-		for (int i = 0; i < 20; i++) { Do ("wait 0.25"); o.WriteLine ($"t={Time.time:0.0} ai {ai.name} {P(ai.transform.position)} hp {ai.energyController.CurrentHP} st {ai.CurrentState} {ai.CurrentMoveState} {ai.CurrentTargetState} {ai.CurrentAttackState} act {ai.user_AIAgent.CurrentActionState} tgt {(ai.TargetGO ? ai.TargetGO.name + P(ai.TargetGO.transform.position) : "-")} nav {ai.user_AIAgent.navMeshAgent.enabled}"); }
 		Assert.True (EngineHost.RunUntil (() => mobs.Any (m => m.energyController.CurrentHP < m.energyController.MaxHP), 10f));
 
 		// A character that goes while effects still play on it hands them back to the pool first.
@@ -378,6 +376,7 @@ public class PlayTests : GameTest
 		Assert.Contains ("Main/Main_UI/Text_Gold \"1540\"", screen);
 		Assert.Contains ("Main/Main_UI/Text_Best \"BEST 100\"", screen);
 		Assert.DoesNotContain ("Result_Panel", screen);
+		Assert.DoesNotContain ("Exception", string.Join ("\n", Game.Log));
 	}
 
 	[Fact]
@@ -404,14 +403,19 @@ public class PlayTests : GameTest
 		Do ("click Button_RateLater");
 		Assert.DoesNotContain ("Result_Comment", Do ("screen"));
 
-		// Rated, later bests ask nothing; the tenth match asks for the store again, which opens it.
-		for (int i = 3; i < 10; i++) {
-			Do ("click Button_Main");
-			Assert.DoesNotContain ("Result_Comment", Online (i));
-		}
+		// Rated, later bests ask nothing; the tenth match (an offline one counts too) asks for the
+		// store again, which opens it.
 		Do ("click Button_Main");
+		StartMatch ("Button_Start_Offline");
+		Leave (0);
+		Do ("wait 3.5");
+		for (int i = 4; i < 10; i++) {
+			Assert.DoesNotContain ("Result_Comment", Online (i));
+			Do ("click Button_Main");
+		}
 		Assert.Contains ("Main/Result_Comment_2_Panel/Button_RateStore [button]", Online (0));
 		Assert.Contains ("Application.OpenURL: market://details?id=com.dorteria106.mg012", Do ("click Button_RateStore"));
 		Assert.DoesNotContain ("Result_Comment", Do ("screen"));
+		Assert.DoesNotContain ("Exception", string.Join ("\n", Game.Log));
 	}
 }
