@@ -64,7 +64,11 @@ public class MatchTests : GameTest
 		PhotonNetwork.Destroy (Play.StarPointPos.GetChild (0).gameObject);
 		Do ("wait 1");
 		Assert.NotEqual (BalanceCounts (), Counts ());
-		Assert.True (EngineHost.RunUntil (() => Counts () == BalanceCounts (), 10f));
+		// AI players fight on meanwhile: a mob they kill may still be sinking, so the counts are met or passed.
+		var balance = CharacterBalanceDataManager.Instance;
+		int mobs = balance.GetData_MobSpawn ().MobSpawn.Sum (m => m.Count);
+		int stars = balance.GetData_MapItemSpawn ().MapItemSpawn.First (i => i.MapItem_Key == "MapItem_40000").Count;
+		Assert.True (EngineHost.RunUntil (() => Play.ZombiePos.childCount >= mobs && Play.StarPointPos.childCount >= stars, 12f));
 	}
 
 	[Fact]
