@@ -65,12 +65,13 @@ public static class Kit
 		return b;
 	}
 
-	/// <summary>A button on a prefab: the call is kept by Instantiate and points at the clone.</summary>
-	public static Button PrefabButton (string name, Transform parent, UnityEngine.Object target, string method)
+	/// <summary>A button object with the component T whose method the tap calls.</summary>
+	public static T Press<T> (string name, Transform parent, Func<T, UnityAction> call) where T : Component
 	{
-		Button b = Ui (name, parent).AddComponent<Button> ();
-		b.onClick.AddPersistentListener (target, method);
-		return b;
+		Button button = Button (name, parent, null);
+		T c = button.gameObject.AddComponent<T> ();
+		button.onClick.AddListener (call (c));
+		return c;
 	}
 
 	/// <summary>

@@ -16,8 +16,6 @@ using UnityEngine.UI;
 /// </summary>
 public class Session
 {
-	public static string ServerUrl;
-
 	public readonly List<string> Log = new List<string> ();
 
 	/// <summary>Where log lines and command output go as well (the console for the program).</summary>
@@ -25,25 +23,24 @@ public class Session
 
 	public bool Quit { get; private set; }
 
-	readonly string saveDir;
+	readonly string serverUrl, saveDir;
 
 	/// <summary>A tap, typing or a key runs this long, so that what it starts shows.</summary>
 	const float Settle = 0.5f;
 
 	public Session (string serverUrl, string saveDir)
 	{
-		ServerUrl = serverUrl;
+		this.serverUrl = serverUrl;
 		this.saveDir = saveDir;
 	}
 
 	public void Start ()
 	{
 		EngineHost.Reset ();
-		PhotonNetwork.ResetLoopback ();
 		Application.LogWriter = Write;
 		Application.SetPersistentDataPath (saveDir);
-		NetworkManager.ServerURL = ServerUrl;
-		InternetReachabilityVerifier.ServerUrl = ServerUrl;
+		NetworkManager.ServerURL = serverUrl;
+		InternetReachabilityVerifier.ServerUrl = serverUrl;
 		Scenes.Register ();
 		if (BalanceDataManager.Instance.GetData ("defaultGold") == null) SignIn ();
 		SceneManager.LoadScene ("Title");
@@ -59,7 +56,7 @@ public class Session
 		LoginManager.Instance.FirstCheck ();
 		EngineHost.RunUntil (() => NetworkDataQueue.Instance.Get () == null && !NetworkManager.Instance.IsNetwork, 30f);
 		if (BalanceDataManager.Instance.GetData ("defaultGold") == null)
-			Write ("The game server at " + ServerUrl + " did not answer; the first start needs it.");
+			Write ("The game server at " + serverUrl + " did not answer; the first start needs it.");
 	}
 
 	void Write (string line)

@@ -15,23 +15,19 @@ public abstract class EngineTest : IDisposable
 
 	protected EngineTest ()
 	{
-		EngineHost.Reset ();
-		PhotonNetwork.ResetLoopback ();
-		Application.SetPersistentDataPath (SaveDir);
+		Restart ();
 	}
 
 	/// <summary>The next start of the program on the same device: objects gone, files kept.</summary>
 	protected void Restart ()
 	{
 		EngineHost.Reset ();
-		PhotonNetwork.ResetLoopback ();
 		Application.SetPersistentDataPath (SaveDir);
 	}
 
 	public virtual void Dispose ()
 	{
 		EngineHost.Reset ();
-		PhotonNetwork.ResetLoopback ();
 		try { Directory.Delete (SaveDir, true); } catch (IOException) { }
 	}
 }

@@ -6,22 +6,12 @@ using Xunit;
 /// <summary>Jobs 10, 11, 13, 14, 17 and 18: a match begins from the menu's start buttons and ends.</summary>
 public class MatchTests : GameTest
 {
-	static GamePlay Play { get { return GamePlay.Instance; } }
-
-	static GameCharacter Player { get { return Play.gameController.gameCharacter; } }
-
 	/// <summary>The program's start, then a start button and the two seconds the match takes to begin.</summary>
 	void StartMatch (string button)
 	{
 		Game.Start ();
 		Do ("click " + button);
 		Do ("wait 2");
-	}
-
-	/// <summary>Other players, each on their own device, who started the game before.</summary>
-	void OtherPlayers (int count)
-	{
-		for (int i = 0; i < count; i++) new Session (Server.Url, SaveDir + "-" + i).Start ();
 	}
 
 	/// <summary>How many mobs, star points, heal kits and AI players the match has.</summary>
@@ -33,11 +23,12 @@ public class MatchTests : GameTest
 	/// <summary>The same counts in the server's balance table.</summary>
 	static string BalanceCounts ()
 	{
-		var balance = CharacterBalanceDataManager.Instance;
-		var items = balance.GetData_MapItemSpawn ().MapItemSpawn;
-		return balance.GetData_MobSpawn ().MobSpawn.Sum (m => m.Count) + " " + items.First (i => i.MapItem_Key == "MapItem_40000").Count + " "
-			+ items.First (i => i.MapItem_Key == "MapItem_40001").Count + " " + balance.GetPlayerCount ().AI;
+		return BalanceMobs () + " " + BalanceItems ("MapItem_40000") + " " + BalanceItems ("MapItem_40001") + " " + CharacterBalanceDataManager.Instance.GetPlayerCount ().AI;
 	}
+
+	static int BalanceMobs () { return CharacterBalanceDataManager.Instance.GetData_MobSpawn ().MobSpawn.Sum (m => m.Count); }
+
+	static int BalanceItems (string key) { return CharacterBalanceDataManager.Instance.GetData_MapItemSpawn ().MapItemSpawn.First (i => i.MapItem_Key == key).Count; }
 
 	[Fact]
 	public void StartOfflineSpawnsThePlayerAndTheMatch ()
@@ -65,10 +56,7 @@ public class MatchTests : GameTest
 		Do ("wait 1");
 		Assert.NotEqual (BalanceCounts (), Counts ());
 		// AI players fight on meanwhile: a mob they kill may still be sinking, so the counts are met or passed.
-		var balance = CharacterBalanceDataManager.Instance;
-		int mobs = balance.GetData_MobSpawn ().MobSpawn.Sum (m => m.Count);
-		int stars = balance.GetData_MapItemSpawn ().MapItemSpawn.First (i => i.MapItem_Key == "MapItem_40000").Count;
-		Assert.True (EngineHost.RunUntil (() => Play.ZombiePos.childCount >= mobs && Play.StarPointPos.childCount >= stars, 12f));
+		Assert.True (EngineHost.RunUntil (() => Play.ZombiePos.childCount >= BalanceMobs () && Play.StarPointPos.childCount >= BalanceItems ("MapItem_40000"), 12f));
 	}
 
 	[Fact]

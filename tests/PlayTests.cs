@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -11,17 +9,7 @@ using Xunit;
 /// </summary>
 public class PlayTests : GameTest
 {
-	static GamePlay Play { get { return GamePlay.Instance; } }
-
-	static GameCharacter Player { get { return Play.gameController.gameCharacter; } }
-
 	static GameCharacter [] AIs { get { return Play.AIPlayerPos.GetComponentsInChildren<GameCharacter> (); } }
-
-	/// <summary>Another user on the server, whose nickname names an AI player of an online match.</summary>
-	void Rival ()
-	{
-		new Session (Server.Url, Path.Combine (SaveDir, "rival")).Start ();
-	}
 
 	/// <summary>A start button, the two seconds the match takes to begin, then SitOut.</summary>
 	void StartMatch (string button)
@@ -91,15 +79,6 @@ public class PlayTests : GameTest
 		Vector3 d = (thing.position - Player.transform.position).normalized;
 		Do (FormattableString.Invariant ($"move {d.x:0.###} {d.z:0.###}"));
 		Do ("wait 1");
-	}
-
-	public override void Dispose ()
-	{
-		// The pad is one for the whole process: let go of it for the next test.
-		InputManager.ActiveDevice.SetDirection (0f, 0f);
-		InputManager.ActiveDevice.SetButton (InputControlType.Action1, false);
-		InputManager.ActiveDevice.SetButton (InputControlType.Action2, false);
-		base.Dispose ();
 	}
 
 	[Fact]
@@ -306,7 +285,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void AnOnlineMatchEndsInResultsThenRetryAndMainAndOfflineTheMenu ()
 	{
-		Rival ();
+		OtherPlayers (1);
 		Game.Start ();
 		StartMatch ("Button_Start_Online");
 		// Before its end the player reached level 2 and took the attack skill.
@@ -382,7 +361,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void TheRatingPromptFollowsANewBestOrTheTenthMatchUntilAnswered ()
 	{
-		Rival ();
+		OtherPlayers (1);
 		Game.Start ();
 		Result_Comment_1_Panel rate = Main.Instance.result_Comment_1_Panel;
 		// A first best asks nothing; the next match beats it and asks, the fifth star chosen.

@@ -37,20 +37,20 @@ public static class MainMenu
 		Text best = Localized ("Text_Best", ui, "Text_Best");
 		main.text_Best = best.gameObject.AddComponent<Text_Best> ();
 		main.text_Best.bestText = best;
-		main.button_Rank = Press<Button_Rank> ("Button_Rank", ui, b => b.Click_Button);
+		main.button_Rank = Kit.Press<Button_Rank> ("Button_Rank", ui, b => b.Click_Button);
 		main.button_Rank.textRank = Localized ("Text_Rank", main.button_Rank.transform, "Text_Rank");
-		main.button_Start_Online = Press<Button_Start_Online> ("Button_Start_Online", ui, b => b.Click_Button);
-		Press<Button_Start_Offline> ("Button_Start_Offline", ui, b => b.Click_Button);
-		var settingsButton = Press<Button_Settings> ("Button_Settings", ui, b => b.Click_Button);
-		Press<Button_Shop> ("Button_Shop", ui, b => b.Click_Button);
-		Press<Button_FreeGold> ("Button_FreeGold", ui, b => b.Click_Button);
-		var crossButton = Press<Button_CrossPromotion> ("Button_CrossPromotion", ui, b => b.Click_Download);
+		main.button_Start_Online = Kit.Press<Button_Start_Online> ("Button_Start_Online", ui, b => b.Click_Button);
+		Kit.Press<Button_Start_Offline> ("Button_Start_Offline", ui, b => b.Click_Button);
+		var settingsButton = Kit.Press<Button_Settings> ("Button_Settings", ui, b => b.Click_Button);
+		Kit.Press<Button_Shop> ("Button_Shop", ui, b => b.Click_Button);
+		Kit.Press<Button_FreeGold> ("Button_FreeGold", ui, b => b.Click_Button);
+		var crossButton = Kit.Press<Button_CrossPromotion> ("Button_CrossPromotion", ui, b => b.Click_Download);
 		crossButton.crossPromotionImage = crossButton.gameObject.AddComponent<Image> ();
 		Button howToPlay = Kit.Button ("Button_HowToPlay", ui, null);
-		Press<Button_Help> ("Button_Help", ui, b => b.Click_Button);
-		Press<Button_MoreGames> ("Button_MoreGames", ui, b => b.Click_Button);
-		Press<Button_Rate> ("Button_Rate", ui, b => b.Click_Button);
-		var share = Press<Button_Share> ("Button_Share", ui, b => b.Click_Share);
+		Kit.Press<Button_Help> ("Button_Help", ui, b => b.Click_Button);
+		Kit.Press<Button_MoreGames> ("Button_MoreGames", ui, b => b.Click_Button);
+		Kit.Press<Button_Rate> ("Button_Rate", ui, b => b.Click_Button);
+		var share = Kit.Press<Button_Share> ("Button_Share", ui, b => b.Click_Share);
 		share.Frame = Kit.Ui ("Frame", share.transform);
 
 		// Settings.
@@ -73,8 +73,8 @@ public static class MainMenu
 		nickName.characterLimit = 9;
 		var setNickName = nickName.gameObject.AddComponent<InputField_SetNickName> ();
 		nickName.onEndEdit.AddListener (_ => setNickName.EndEdit ());
-		Press<Button_Id> ("Button_Id", s, b => b.Click_Button);
-		Press<Button_Credits> ("Button_Credits", s, b => b.Click_Button);
+		Kit.Press<Button_Id> ("Button_Id", s, b => b.Click_Button);
+		Kit.Press<Button_Credits> ("Button_Credits", s, b => b.Click_Button);
 		Kit.Button ("Button_Settings_Close", s, settings.Click_Close);
 
 		// Ranking: the ranks and my rank, and the hall of fame, each in a scroller of RankItem cells.
@@ -98,7 +98,7 @@ public static class MainMenu
 		Transform cp = characters.transform;
 		characters.ScrollContent = Kit.Ui ("ScrollContent", cp).transform;
 		foreach (int id in new [] { 10000, 10100, 10200 }) {
-			var item = Press<CharacterItem> ("CharacterItem_" + id, characters.ScrollContent, i => i.OnClick);
+			var item = Kit.Press<CharacterItem> ("CharacterItem_" + id, characters.ScrollContent, i => i.OnClick);
 			item.Text_Name = Kit.Label ("Text_Name", item.transform, "Character " + id);
 			item.characterFsm = item.gameObject.AddComponent<PlayMakerFSM> ();
 		}
@@ -185,15 +185,6 @@ public static class MainMenu
 		else back.gamePlay_UI.SetActive (false);
 		Object.DestroyImmediate (back.popUp_CrossPromotion_Normal);
 		back.popUp_CrossPromotion_Normal = null;
-	}
-
-	/// <summary>A button object with the component T whose method the tap calls.</summary>
-	static T Press<T> (string name, Transform parent, Func<T, UnityAction> call) where T : Component
-	{
-		Button button = Kit.Button (name, parent, null);
-		T c = button.gameObject.AddComponent<T> ();
-		button.onClick.AddListener (call (c));
-		return c;
 	}
 
 	static Text Localized (string name, Transform parent, string key)

@@ -69,12 +69,12 @@ public static class MainPlay
 		play.masterClientManager.WaitGuideText = Kit.Ui ("WaitGuideText", ui, false);
 		play.masterClientManager.WaitText = Tmp ("WaitText", ui);
 		play.masterClientManager.GameInPlayerText = Tmp ("GameInPlayerText", ui);
-		AttackButton attack = Press<AttackButton> ("AttackButton", ui, b => b.ClickButton);
+		AttackButton attack = Kit.Press<AttackButton> ("AttackButton", ui, b => b.ClickButton);
 		attack.circleImg = Kit.Add<Image> ("Circle", attack.transform);
-		play.dashButton = Press<DashButton> ("DashButton", ui, b => b.ClickButton);
+		play.dashButton = Kit.Press<DashButton> ("DashButton", ui, b => b.ClickButton);
 		play.dashButton.circleImg = Kit.Add<Image> ("Circle", play.dashButton.transform);
-		Press<ExitButton> ("ExitButton", ui, b => b.ClickButton);
-		Press<ButtonPause> ("ButtonPause", ui, b => b.ClickButton);
+		Kit.Press<ExitButton> ("ExitButton", ui, b => b.ClickButton);
+		Kit.Press<ButtonPause> ("ButtonPause", ui, b => b.ClickButton);
 		play.gamePlayRank = RankBoard (ui);
 		play.inGameLvUp = LvUp (ui);
 		GameScoreManager score = Kit.Add<GameScoreManager> ("GameScoreManager", g);
@@ -141,15 +141,6 @@ public static class MainPlay
 	static TextMeshProUGUI Tmp (string name, Transform parent)
 	{
 		return Kit.Ui (name, parent, false).AddComponent<TextMeshProUGUI> ();
-	}
-
-	/// <summary>A button object with the component T whose method the tap calls.</summary>
-	static T Press<T> (string name, Transform parent, Func<T, UnityAction> call) where T : Component
-	{
-		Button button = Kit.Button (name, parent, null);
-		T c = button.gameObject.AddComponent<T> ();
-		button.onClick.AddListener (call (c));
-		return c;
 	}
 
 	/// <summary>The in-game rank board (five rows and the player's own), with the kill message.</summary>

@@ -14,7 +14,8 @@ public static class Scenes
 		SceneManager.Register ("GameStart_MG012", () => Build (GameStartScene.Build));
 		SceneManager.Register ("Main_MG012", () => Build (MainScene));
 		SceneManager.Register ("Map_0", () => Build (MapScene.Build));
-		Assets.Register ();
+		MenuAssets.Register ();
+		MatchAssets.Register ();
 	}
 
 	/// <summary>Builds a scene, then fills the references its builders left unset.</summary>

@@ -72,26 +72,25 @@ namespace DG.Tweening
 	{
 		const float Slack = 0.0001f;
 		static readonly List<Tween> tweens = new List<Tween> ();
-		static int lastFrame;
 
-		static TweenLoop () { EngineHost.OnFrame += Update; }
+		static TweenLoop ()
+		{
+			EngineHost.OnFrame += Update;
+			EngineHost.OnReset += Forget;
+		}
 
 		internal static void Add (Tween t)
 		{
-			ForgetAfterReset ();
 			t.createdFrame = Time.frameCount;
 			tweens.Add (t);
 		}
 
 		// EngineHost.Reset destroys every object and winds the clock back to frame 0; the tweens of
 		// before the reset end with it.
-		static void ForgetAfterReset ()
+		static void Forget ()
 		{
-			if (Time.frameCount < lastFrame) {
-				foreach (Tween t in tweens) t.active = false;
-				tweens.Clear ();
-			}
-			lastFrame = Time.frameCount;
+			foreach (Tween t in tweens) t.active = false;
+			tweens.Clear ();
 		}
 
 		/// <summary>The default ease (out-quad): fast at first, slowing to the end.</summary>
@@ -99,7 +98,6 @@ namespace DG.Tweening
 
 		static void Update ()
 		{
-			ForgetAfterReset ();
 			foreach (Tween t in tweens.ToArray ()) {
 				if (!t.active || t.createdFrame == Time.frameCount) continue;
 				if (t.target is UnityEngine.Object o && !o) {

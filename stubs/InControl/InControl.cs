@@ -9,7 +9,10 @@ namespace InControl
 
 	public static class InputManager
 	{
-		public static InputDevice ActiveDevice { get; } = new InputDevice ();
+		public static InputDevice ActiveDevice { get; private set; } = new InputDevice ();
+
+		// A new run of the engine starts with the pad let go.
+		static InputManager () { EngineHost.OnReset += () => ActiveDevice = new InputDevice (); }
 	}
 
 	public class InputDevice

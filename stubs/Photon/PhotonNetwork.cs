@@ -24,6 +24,7 @@ public static class PhotonNetwork
 	static PhotonNetwork ()
 	{
 		EngineHost.OnFrame += RunPending;
+		EngineHost.OnReset += ResetLoopback;
 	}
 
 	public static bool autoJoinLobby { get; set; } = true;
@@ -274,8 +275,8 @@ public static class PhotonNetwork
 		foreach (Action a in due) a ();
 	}
 
-	/// <summary>For the host and tests when the engine resets: disconnected, no room, nothing pending.</summary>
-	public static void ResetLoopback ()
+	/// <summary>When the engine resets: disconnected, no room, nothing pending.</summary>
+	static void ResetLoopback ()
 	{
 		pending.Clear ();
 		instantiated.Clear ();

@@ -21,17 +21,16 @@ namespace UniRx
 
 		static readonly List<Entry> update = new List<Entry> ();
 		static readonly List<Entry> fixedUpdate = new List<Entry> ();
-		static int lastFrame;
 
 		static FrameLoop ()
 		{
 			EngineHost.OnFrame += () => Run (update);
 			EngineHost.OnPhysics += () => Run (fixedUpdate);
+			EngineHost.OnReset += Forget;
 		}
 
 		internal static IDisposable Add (FrameCountType type, Func<bool> tick)
 		{
-			ForgetAfterReset ();
 			var entry = new Entry { tick = tick, frame = Time.frameCount };
 			(type == FrameCountType.FixedUpdate ? fixedUpdate : update).Add (entry);
 			return entry;
@@ -39,20 +38,16 @@ namespace UniRx
 
 		// EngineHost.Reset destroys every object and winds the clock back to frame 0: as in the player,
 		// whose dispatcher object dies with the rest, the sources of before the reset stop.
-		static void ForgetAfterReset ()
+		static void Forget ()
 		{
-			if (Time.frameCount < lastFrame) {
-				foreach (Entry e in update) e.dead = true;
-				foreach (Entry e in fixedUpdate) e.dead = true;
-				update.Clear ();
-				fixedUpdate.Clear ();
-			}
-			lastFrame = Time.frameCount;
+			foreach (Entry e in update) e.dead = true;
+			foreach (Entry e in fixedUpdate) e.dead = true;
+			update.Clear ();
+			fixedUpdate.Clear ();
 		}
 
 		static void Run (List<Entry> list)
 		{
-			ForgetAfterReset ();
 			foreach (Entry e in list.ToArray ()) {
 				if (e.dead || e.frame == Time.frameCount) continue;
 				bool more;

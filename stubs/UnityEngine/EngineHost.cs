@@ -21,6 +21,9 @@ namespace UnityEngine
 		/// <summary>Raised once a frame before Update: the physics step.</summary>
 		public static event Action OnPhysics;
 
+		/// <summary>Raised by Reset, after every object is gone: the stand-ins drop the state of the run before.</summary>
+		public static event Action OnReset;
+
 		internal static int BuildingAssets;
 		internal static int DeferActivation;
 		internal static bool inEndOfFrame;
@@ -116,6 +119,7 @@ namespace UnityEngine
 			SceneManager.ResetScenes ();
 			Time.ResetClock ();
 			Application.isQuitting = false;
+			OnReset?.Invoke ();
 		}
 
 		static bool Live (MonoBehaviour m) { return !m.destroyed && m.enabled && m.gameObject.activeInHierarchy; }

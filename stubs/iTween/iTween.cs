@@ -9,7 +9,7 @@ public class iTween : MonoBehaviour
 {
 	Vector3 amount, start;
 	float time = 1f, delay, elapsed;
-	bool started, stopped;
+	bool punching, stopped;
 
 	/// <summary>Pairs of key and value into a table.</summary>
 	public static Hashtable Hash (params object [] args)
@@ -48,8 +48,8 @@ public class iTween : MonoBehaviour
 		if (stopped) return;
 		elapsed += Time.deltaTime;
 		if (elapsed < delay) return;
-		if (!started) {
-			started = true;
+		if (!punching) {
+			punching = true;
 			start = transform.localScale;
 		}
 		float t = time <= 0f ? 1f : Mathf.Clamp01 ((elapsed - delay) / time);
