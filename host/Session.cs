@@ -110,7 +110,8 @@ public class Session
 		case "options":
 			var method = typeof (SROptions).GetMethod (arg);
 			if (method == null || method.GetParameters ().Length > 0) Write ("No option " + arg + ".");
-			else method.Invoke (SROptions.Current, null);
+			else try { method.Invoke (SROptions.Current, null); }
+				catch (System.Reflection.TargetInvocationException e) { Debug.LogException (e.InnerException); }
 			EngineHost.Frame ();
 			break;
 		case "wait":

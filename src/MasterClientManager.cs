@@ -121,7 +121,6 @@ public class MasterClientManager : MonoBehaviour
 
             if (GameStartManager.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
             {
-                // Wrapped before use: an offline match leaves the index past the end of the list.
                 if (GamePlay.Instance.aiManager.NickNames.Count <= aiIndex)
                 {
                     aiIndex = 0;

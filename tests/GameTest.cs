@@ -19,13 +19,6 @@ public abstract class GameTest : EngineTest
 
 	protected static GameCharacter Player { get { return Play.gameController.gameCharacter; } }
 
-	/// <summary>Other players, each on their own device, who started the game before; their
-	/// nicknames name the AI players of an online match.</summary>
-	protected void OtherPlayers (int count)
-	{
-		for (int i = 0; i < count; i++) new Session (Server.Url, System.IO.Path.Combine (SaveDir, "other-" + i)).Start ();
-	}
-
 	/// <summary>Runs a command; returns what was logged meanwhile.</summary>
 	protected string Do (string command)
 	{

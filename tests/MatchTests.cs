@@ -62,14 +62,13 @@ public class MatchTests : GameTest
 	[Fact]
 	public void StartOnlineNamesTheAIPlayersAfterGhostPlayers ()
 	{
-		OtherPlayers (3);
 		StartMatch ("Button_Start_Online");
 
 		string screen = Do ("screen");
 		Assert.True (PhotonNetwork.inRoom && !PhotonNetwork.offlineMode);
 		Assert.Equal (CharacterBalanceDataManager.Instance.GetPlayerCount ().User, PhotonNetwork.room.MaxPlayers);
-		Assert.Contains ("GamePlay/PlayerPos/" + Player.name + "/StatusInfo/Name \"Guest1004\"", screen);
-		foreach (string ghost in new [] { "Guest1001", "Guest1002", "Guest1003" })
+		Assert.Contains ("GamePlay/PlayerPos/" + Player.name + "/StatusInfo/Name \"Guest1006\"", screen);
+		foreach (string ghost in new [] { "Kestrel", "Nomad", "Rook" })
 			Assert.Contains ("/StatusInfo/Name \"" + ghost + "\"", screen);
 		Assert.DoesNotContain ("\"AI_0\"", screen);
 		Assert.Equal (BalanceCounts (), Counts ());
@@ -127,7 +126,6 @@ public class MatchTests : GameTest
 	[Fact]
 	public void PausedByTheSystemTheMasterAloneClosesTheRoom ()
 	{
-		OtherPlayers (1);
 		StartMatch ("Button_Start_Online");
 		Assert.True (PhotonNetwork.room.IsOpen && PhotonNetwork.room.IsVisible);
 

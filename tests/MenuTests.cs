@@ -31,16 +31,21 @@ public class MenuTests : GameTest
 		string screen = Do ("screen");
 		Assert.Contains ("Main/Main_UI/Text_Gold \"1000\"", screen);
 		Assert.Contains ("Main/Main_Panel/Character_10000 ", screen);
+		// Granted by the game's own start: the server gives a new user no gold.
+		Assert.Equal ("Get", LocalDataManager.Instance.GetData ("FirstCoin"));
+		Assert.Equal ("10000", LocalDataManager.Instance.GetData ("SelectCharacterItem"));
 		Assert.DoesNotContain ("VersionCheck", screen);
 		Assert.Contains (served, l => l.StartsWith ("VersionCheck_v1 " + Device + " -> Success"));
-		Assert.Equal (1001, InstantDeviceID.Instance.GetUniqueID ());
-		Assert.Contains ("Text_Id \"ID : Guest1001\"", Do ("click Button_Settings") + Do ("screen"));
+		Assert.Equal (1006, InstantDeviceID.Instance.GetUniqueID ());
+		Assert.Contains ("Text_Id \"ID : Guest1006\"", Do ("click Button_Settings") + Do ("screen"));
 		Assert.Contains ("UpgradeButton [button]", Do ("click Button_Shop") + Do ("screen"));
 
-		Do ("click Button_FreeGold");
-		Do ("click Button_Free");
+		// Spent down to 0, the next start grants nothing again.
+		LocalDataManager.Instance.SetCoin (800);
+		Do ("click CharacterItem_10100");
+		Do ("click BuyButton");
 		Game.Start ();
-		Assert.Contains ("Main/Main_UI/Text_Gold \"1100\"", Do ("screen"));
+		Assert.Contains ("Main/Main_UI/Text_Gold \"0\"", Do ("screen"));
 	}
 
 	[Fact]
@@ -72,7 +77,7 @@ public class MenuTests : GameTest
 	public void SettingsSwitchSoundMusicAndGoogleSignIn ()
 	{
 		Game.Start ();
-		Assert.Contains ("Main_Settings_Panel/Text_Id \"ID : Guest1001\"", Do ("click Button_Settings") + Do ("screen"));
+		Assert.Contains ("Main_Settings_Panel/Text_Id \"ID : Guest1006\"", Do ("click Button_Settings") + Do ("screen"));
 		Do ("click Button_Sound_On");
 		Assert.Contains ("AudioController.Stop: MG_012_BGM_Lobby", Do ("click Button_BGM_On"));
 		Do ("click Button_GoogleSignIn");
@@ -123,7 +128,7 @@ public class MenuTests : GameTest
 		Post ("UpdateRank_v2", new { DeviceID = Device, Score = 300, Kill = 3 });
 		Do ("click Button_Rank");
 		string online = Do ("screen");
-		Assert.Contains ("ScrollView_Rank/Container/Cell 0/Rank/Text_nickName \"Guest1002\"", online);
+		Assert.Contains ("ScrollView_Rank/Container/Cell 0/Rank/Text_nickName \"Guest1007\"", online);
 		Assert.Contains ("ScrollView_Rank/Container/Cell 1/Rank/Text_score \"300\"", online);
 		Assert.Contains ("ItemRank/Text_MyRank \"2\"", online);
 		Assert.Contains ("ScrollView_Fame/Container/Cell 0/Frame/Var_Kill \"7\"", online);

@@ -144,7 +144,7 @@ public class PlayTests : GameTest
 		WalkInto (Play.StarPointPos.GetChild (0));
 		string screen = Do ("screen");
 		Assert.Contains ("/StatusInfo/Level \"1\"", screen);
-		Assert.Contains ("GamePlayRank/Row_1/Name \"Guest1001\"", screen);
+		Assert.Contains ("GamePlayRank/Row_1/Name \"Guest1006\"", screen);
 		Assert.Contains ("GamePlayRank/Row_Mine/Score \"1\"", screen);
 
 		// Another kill passes the 22 experience of level 1: level 2, full HP and a skill point to spend.
@@ -196,7 +196,7 @@ public class PlayTests : GameTest
 		Assert.Equal (0, energy.CurrentHP);
 		Assert.Equal (1, (int)Player.gameCharacterStatusInfo.KillCount);
 		string screen = Do ("screen");
-		Assert.Contains ("GamePlayRank/KillMessage \"Guest1001 defeated " + name + "\"", screen);
+		Assert.Contains ("GamePlayRank/KillMessage \"Guest1006 defeated " + name + "\"", screen);
 		Assert.DoesNotContain ("Name \"" + name + "\"", screen);
 		Assert.Equal (stars + 2, Play.StarPointPos.childCount);
 		Do ("wait 5");
@@ -285,7 +285,6 @@ public class PlayTests : GameTest
 	[Fact]
 	public void AnOnlineMatchEndsInResultsThenRetryAndMainAndOfflineTheMenu ()
 	{
-		OtherPlayers (1);
 		Game.Start ();
 		StartMatch ("Button_Start_Online");
 		// Before its end the player reached level 2 and took the attack skill.
@@ -336,14 +335,14 @@ public class PlayTests : GameTest
 		Assert.Contains ("Main/Result_Panel/Text_RewardGold \"30\"", screen);
 		Assert.DoesNotContain ("Button_Retry", screen);
 
-		// Main: the menu with the gold and the best score kept; the server has the rank.
+		// Main: the menu with the gold and the best score kept; the server ranks it behind three users.
 		Do ("click Button_Main");
 		screen = Do ("screen");
 		Assert.Contains ("Main/Main_UI/Text_Gold \"1540\"", screen);
 		Assert.Contains ("Main/Main_UI/Text_Best \"BEST 100\"", screen);
 		Do ("click Button_Rank");
 		screen = Do ("screen");
-		Assert.Contains ("ItemRank/Text_MyRank \"1\"", screen);
+		Assert.Contains ("ItemRank/Text_MyRank \"4\"", screen);
 		Assert.Contains ("ItemRank/Text_MyScore \"100\"", screen);
 		Do ("click Button_Rank_Close");
 
@@ -361,7 +360,6 @@ public class PlayTests : GameTest
 	[Fact]
 	public void TheRatingPromptFollowsANewBestOrTheTenthMatchUntilAnswered ()
 	{
-		OtherPlayers (1);
 		Game.Start ();
 		Result_Comment_1_Panel rate = Main.Instance.result_Comment_1_Panel;
 		// A first best asks nothing; the next match beats it and asks, the fifth star chosen.

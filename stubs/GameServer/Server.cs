@@ -62,7 +62,6 @@ namespace GameServer
 		public string NickName;
 		public int Coin;
 		public int Jewel;
-		public int Level = 1;
 		public List<KeyValuePair<int, int>> Items = new List<KeyValuePair<int, int>> ();
 		public string SocialID;
 
@@ -70,10 +69,6 @@ namespace GameServer
 		public int BestScore;
 		public int BestKill;
 		public DateTime BestDate;
-
-		public string GhostPlayData;
-		public int GhostPlayDataVersion;
-		public int GhostPlayScore;
 	}
 
 	public class Server
@@ -99,8 +94,6 @@ namespace GameServer
 		JObject balanceTable;
 		JObject localizationTable;
 		JObject crosspromotionTable;
-		byte[] placeholderLarge;
-		byte[] placeholderSmall;
 
 		/// <summary>
 		/// The bound address, e.g. "http://127.0.0.1:5123/"; the game posts its requests here.
@@ -131,8 +124,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// dataFolder holds Balance.json, Localization.json and Crosspromotion.json; by default the
-		/// Data folder beside this assembly.
+		/// dataFolder holds Balance.json, Localization.json, Crosspromotion.json, Users.json and the
+		/// placeholder images; by default the Data folder beside this assembly.
 		/// </summary>
 		public Server (string dataFolder)
 		{
@@ -249,10 +242,8 @@ namespace GameServer
 						reply = Answer (body);
 					}
 					Write (context, 200, "application/json", Encoding.UTF8.GetBytes (reply));
-				} else if (path == "/images/crosspromotion_l.png") {
-					Write (context, 200, "image/png", placeholderLarge);
-				} else if (path == "/images/crosspromotion_s.png") {
-					Write (context, 200, "image/png", placeholderSmall);
+				} else if (path == "/images/crosspromotion_l.png" || path == "/images/crosspromotion_s.png") {
+					Write (context, 200, "image/png", File.ReadAllBytes (Path.Combine (dataFolder, path.Substring (8))));
 				} else if (path.StartsWith ("/store/")) {
 					Write (context, 200, "text/plain", Encoding.UTF8.GetBytes ("Store page stand-in for " + path.Substring (7) + "\n"));
 				} else if (path == "/") {
@@ -288,9 +279,12 @@ namespace GameServer
 			localizationTable = ReadTable ("Localization.json");
 			crosspromotionTable = ReadTable ("Crosspromotion.json");
 
-			if (placeholderLarge == null) {
-				placeholderLarge = PlaceholderPng.Make (256, 128);
-				placeholderSmall = PlaceholderPng.Make (128, 128);
+			if (users.Count == 0) {
+				foreach (JObject u in ReadTable ("Users.json") ["Users"]) {
+					User user = new User { UniqueID = nextUniqueID++, NickName = Text (u, "NickName") };
+					users.Add (user);
+					Record (user, Number (u, "BestScore"), Number (u, "BestKill"));
+				}
 			}
 		}
 
@@ -322,12 +316,6 @@ namespace GameServer
 			return new JObject (
 				new JProperty ("BalanceDataVersion", balanceTable ["BalanceDataVersion"]),
 				new JProperty ("BalanceDataList", list));
-		}
-
-		string BalanceValue (string key)
-		{
-			JToken value = balanceTable ["Balance"] [key];
-			return value == null ? null : (string) value;
 		}
 
 		/// <summary>
@@ -405,12 +393,8 @@ namespace GameServer
 				return RegistNickName (req, ref reply, ref error);
 			case Protocol.UpdateItem_v1:
 				return UpdateItem (req, ref reply);
-			case Protocol.UpdateLevel_v1:
-				return UpdateLevel (req, ref reply);
 			case Protocol.GetGhostPlay_v1:
 				return GetGhostPlay (req, ref reply);
-			case Protocol.UpdateGhostPlay_v1:
-				return UpdateGhostPlay (req, ref reply);
 			case Protocol.UpdateRank_v2:
 				return UpdateRank (req, ref reply);
 			case Protocol.GetRank_v2:
@@ -437,7 +421,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A new user for an unknown device, with the starting gold and the starter character;
+		/// A new user for an unknown device, with the starter character and no gold (the game's own
+		/// start grants that);
 		/// AlreadyUser when the device has one.
 		/// </summary>
 		ResponseCode Create (JObject req, ref object reply)
@@ -456,9 +441,6 @@ namespace GameServer
 			user = new User ();
 			user.UniqueID = nextUniqueID++;
 			user.NickName = "Guest" + user.UniqueID;
-			int defaultGold;
-			int.TryParse (BalanceValue ("defaultGold"), out defaultGold);
-			user.Coin = defaultGold;
 			user.Items.Add (new KeyValuePair<int, int> (10000, 1));
 
 			users.Add (user);
@@ -480,7 +462,7 @@ namespace GameServer
 			}
 
 			reply = new JObject (
-				new JProperty ("UserInfoData", JObject.FromObject (new { user.UniqueID, user.NickName, user.Level })),
+				new JProperty ("UserInfoData", JObject.FromObject (new { user.UniqueID, user.NickName })),
 				new JProperty ("GameMoneyData", JObject.FromObject (new { user.Coin, user.Jewel })),
 				new JProperty ("ItemDataList", ItemList (user)),
 				new JProperty ("BalanceData", BalanceData ()),
@@ -570,31 +552,6 @@ namespace GameServer
 			return ResponseCode.Success;
 		}
 
-		ResponseCode UpdateLevel (JObject req, ref object reply)
-		{
-			User user = Find (req);
-			if (user == null) {
-				return ResponseCode.NotFindUser;
-			}
-
-			user.Level = Number (req, "Level");
-			reply = new { user.Level };
-			return ResponseCode.Success;
-		}
-
-		ResponseCode UpdateGhostPlay (JObject req, ref object reply)
-		{
-			User user = Find (req);
-			if (user == null) {
-				return ResponseCode.NotFindUser;
-			}
-
-			user.GhostPlayScore = Number (req, "Score");
-			user.GhostPlayData = Text (req, "GhostPlayData");
-			user.GhostPlayDataVersion = Number (req, "GhostPlayDataVersion");
-			return ResponseCode.Success;
-		}
-
 		/// <summary>
 		/// Nicknames of other users, best score first, those with a best score from MinScore to
 		/// MaxScore (no upper bound when MaxScore is 0 or less), at most Count of them.
@@ -605,15 +562,12 @@ namespace GameServer
 			int minScore = Number (req, "MinScore");
 			int maxScore = Number (req, "MaxScore");
 			int count = Number (req, "Count");
-			if (count <= 0) {
-				count = 30;
-			}
 
 			List<string> names = users
 				.Where (u => u != user && !string.IsNullOrEmpty (u.NickName))
-				.Where (u => Math.Max (u.BestScore, u.GhostPlayScore) >= minScore)
-				.Where (u => maxScore <= 0 || Math.Max (u.BestScore, u.GhostPlayScore) <= maxScore)
-				.OrderByDescending (u => Math.Max (u.BestScore, u.GhostPlayScore))
+				.Where (u => u.BestScore >= minScore)
+				.Where (u => maxScore <= 0 || u.BestScore <= maxScore)
+				.OrderByDescending (u => u.BestScore)
 				.ThenBy (u => u.UniqueID)
 				.Take (count)
 				.Select (u => u.NickName)
@@ -624,8 +578,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Records a finished game: a higher score becomes the user's best (with that game's kills)
-		/// and the week's record. The reply has the best and the ranks above, at and below the user.
+		/// Records a finished game (Record). The reply has the best and the ranks above, at and below
+		/// the user.
 		/// </summary>
 		ResponseCode UpdateRank (JObject req, ref object reply)
 		{
@@ -634,28 +588,7 @@ namespace GameServer
 				return ResponseCode.NotFindUser;
 			}
 
-			int score = Number (req, "Score");
-			int kill = Number (req, "Kill");
-			DateTime now = Now ();
-
-			bool isChange = !user.Ranked || score > user.BestScore;
-			if (isChange) {
-				user.Ranked = true;
-				user.BestScore = score;
-				user.BestKill = kill;
-				user.BestDate = now;
-			}
-
-			DateTime week = WeekStart (now);
-			Dictionary<User, WeekRecord> records;
-			if (!weeks.TryGetValue (week, out records)) {
-				records = new Dictionary<User, WeekRecord> ();
-				weeks [week] = records;
-			}
-			WeekRecord record;
-			if (!records.TryGetValue (user, out record) || score > record.Score) {
-				records [user] = new WeekRecord { Score = score, Kill = kill, Date = now };
-			}
+			bool isChange = Record (user, Number (req, "Score"), Number (req, "Kill"));
 
 			List<User> ranking = Ranking ();
 			int index = ranking.IndexOf (user);
@@ -723,6 +656,35 @@ namespace GameServer
 		#endregion
 
 		#region Helpers
+
+		/// <summary>
+		/// Records a finished game: a higher score becomes the user's best (with that game's kills)
+		/// and the week's record. Tells whether the best changed.
+		/// </summary>
+		bool Record (User user, int score, int kill)
+		{
+			DateTime now = Now ();
+
+			bool isChange = !user.Ranked || score > user.BestScore;
+			if (isChange) {
+				user.Ranked = true;
+				user.BestScore = score;
+				user.BestKill = kill;
+				user.BestDate = now;
+			}
+
+			DateTime week = WeekStart (now);
+			Dictionary<User, WeekRecord> records;
+			if (!weeks.TryGetValue (week, out records)) {
+				records = new Dictionary<User, WeekRecord> ();
+				weeks [week] = records;
+			}
+			WeekRecord record;
+			if (!records.TryGetValue (user, out record) || score > record.Score) {
+				records [user] = new WeekRecord { Score = score, Kill = kill, Date = now };
+			}
+			return isChange;
+		}
 
 		User Find (JObject req)
 		{
