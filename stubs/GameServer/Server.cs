@@ -422,8 +422,7 @@ namespace GameServer
 
 		/// <summary>
 		/// A new user for an unknown device, with the starter character and no gold (the game's own
-		/// start grants that);
-		/// AlreadyUser when the device has one.
+		/// start grants that); AlreadyUser when the device has one.
 		/// </summary>
 		ResponseCode Create (JObject req, ref object reply)
 		{
