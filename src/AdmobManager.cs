@@ -153,8 +153,9 @@ public class AdmobManager : Singleton<AdmobManager>
 			_adUnitId = "YOUR_BANNER_AD_UNIT_ID_12";
 		}
 
-		// Replaces any earlier bannerView without destroying it; AdsMediation calls this only
+		// Destroys any earlier bannerView before replacing it; AdsMediation calls this only
 		// while IsRequestBanner is false.
+		if (bannerView != null) bannerView.Destroy ();
 		bannerView = new BannerView (_adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
 		bannerView.OnAdLoaded += HandleAdLoaded;
@@ -203,8 +204,9 @@ public class AdmobManager : Singleton<AdmobManager>
 			_adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID_12";
 		}
 
-		// Replaces the previous interstitial object; the mediation timer requests only when none
-		// exists or it is not loaded.
+		// Destroys and replaces the previous interstitial object; the mediation timer requests only
+		// when none exists or it is not loaded.
+		if (interstitial != null) interstitial.Destroy ();
 		interstitial = new InterstitialAd (_adUnitId);
 
 		interstitial.OnAdLoaded += HandleInterstitialLoaded;

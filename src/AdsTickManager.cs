@@ -111,7 +111,7 @@ public class AdsTickManager : MonoBehaviour
         string tValue = "0";
 
         if (ES2.Exists ("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataAdsTick_" + key)) {
-            tValue = ES2.Load<string> ("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataAdsTick_" + key);
+            tValue = ES2.Load<string> ("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataAdsTick_" + key + "&encrypt=true");
         }
 
         return tValue;

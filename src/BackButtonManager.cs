@@ -25,15 +25,14 @@ public class BackButtonManager : Singleton<BackButtonManager>
 	/// </summary>
 	private void CheckBackButton ()
 	{
-		// The popup is looked up by name only while the field is null; once found, later presses
-		// skip this block entirely.
+		// The popup is looked up by name only while the field is null; once found, it is kept.
 		if (popUp_CrossPromotion_Normal == null) {
 			popUp_CrossPromotion_Normal = GameObject.Find ("PopUp_CrossPromotion_Normal");
-			if (popUp_CrossPromotion_Normal != null) {
-				if (popUp_CrossPromotion_Normal.activeSelf) {
-					popUp_CrossPromotion_Normal.SetActive (false);
-					return;
-				}
+		}
+		if (popUp_CrossPromotion_Normal != null) {
+			if (popUp_CrossPromotion_Normal.activeSelf) {
+				popUp_CrossPromotion_Normal.SetActive (false);
+				return;
 			}
 		}
 

@@ -28,8 +28,8 @@ public class BalanceDataManager : Singleton<BalanceDataManager>
     public bool CheckDaily(string type)
     {
         bool isCh = false;
-        // Only the UTC day of month (1–31) is stored and compared, not the full date.
-        int newDate = DateTime.UtcNow.Day;
+        // The UTC date is stored and compared as yyyymmdd.
+        int newDate = DateTime.UtcNow.Year * 10000 + DateTime.UtcNow.Month * 100 + DateTime.UtcNow.Day;
         // The key includes the app version, so each new version starts with no stored day and
         // returns true on its first call.
         int befDate = PlayerPrefs.GetInt("CheckDaily_" + type + (string)Singleton<StaticSet>.Instance.AppVersion, 0);
@@ -62,7 +62,7 @@ public class BalanceDataManager : Singleton<BalanceDataManager>
     public string GetData(string key)
     {
         string value = null;
-        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataBalance_" + key)) value = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataBalance_" + key);
+        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataBalance_" + key)) value = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataBalance_" + key + "&encrypt=true");
         return value;
     }
 

@@ -23,7 +23,7 @@ public class CameraChecker : Singleton<CameraChecker>
 
     public void CheckCameraPosition()
     {
-        int y = 0;
+        int y = 10;
         bool x = false;
 
         for (int j = 0; j < 10; j++)

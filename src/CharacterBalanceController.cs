@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class CharacterBalanceController : MonoBehaviour
 {
@@ -51,7 +52,7 @@ public class CharacterBalanceController : MonoBehaviour
         if (AttackDelayPoint < int.Parse(characterBalanceData_CharacterStatus.Attack_Delay_MaxLv))
         {
             AttackDelayPoint++;
-            Attack_Delay_Base = Attack_Delay_Base - float.Parse(characterBalanceData_CharacterStatus.Attack_Delay_LvUp);
+            Attack_Delay_Base = Attack_Delay_Base - float.Parse(characterBalanceData_CharacterStatus.Attack_Delay_LvUp, CultureInfo.InvariantCulture);
             gameCharacter.gameCharacterPhotonController.SyncUpgrade(ATK_Base, gameCharacter.energyController.CurrentHP, gameCharacter.energyController.MaxHP, gameCharacter.characterBalanceController.Attack_Delay_Base, gameCharacter.dashController.CurrentST, gameCharacter.dashController.MaxST);
         }
     }
@@ -74,7 +75,7 @@ public class CharacterBalanceController : MonoBehaviour
     public void AddExp(int _exp)
     {
         Exp = Exp + _exp;
-        if (NextExp < Exp)
+        if (NextExp < Exp && Lv < LvMax)
         {
             Exp = Exp - NextExp;
             LevelUp();
@@ -153,9 +154,9 @@ public class CharacterBalanceController : MonoBehaviour
         Lv = 1;
         LvMax = int.Parse(characterBalanceData_CharacterBase.InGameMaxLv);
         Exp = 0;
-        InLvExp1 = float.Parse(characterBalanceData_CharacterBase.InLvExp1);
-        InLvExp2 = float.Parse(characterBalanceData_CharacterBase.InLvExp2);
-        InLvExp3 = float.Parse(characterBalanceData_CharacterBase.InLvExp3);
+        InLvExp1 = float.Parse(characterBalanceData_CharacterBase.InLvExp1, CultureInfo.InvariantCulture);
+        InLvExp2 = float.Parse(characterBalanceData_CharacterBase.InLvExp2, CultureInfo.InvariantCulture);
+        InLvExp3 = float.Parse(characterBalanceData_CharacterBase.InLvExp3, CultureInfo.InvariantCulture);
         NextExp = (int)(InLvExp1 + Lv * InLvExp2 * (Lv * InLvExp3));
 
 
@@ -166,27 +167,27 @@ public class CharacterBalanceController : MonoBehaviour
         AttackDelayPoint = 0;
 
         ATK_Base = System.Convert.ToInt32(characterBalanceData_CharacterStatus.ATK_Base);
-        Attack_Delay_Base = System.Convert.ToSingle(characterBalanceData_CharacterStatus.Attack_Delay_Base);
+        Attack_Delay_Base = System.Convert.ToSingle(characterBalanceData_CharacterStatus.Attack_Delay_Base, CultureInfo.InvariantCulture);
 
-        gameCharacter.gameCharacter_AttackManager.attackArea.SetScale_AttackRange(System.Convert.ToSingle(characterBalanceData_CharacterBase.Attack_Range));
-        gameCharacter.gameCharacter_AttackManager.attackArea.SetScale_FieldOfViewRange(System.Convert.ToSingle(characterBalanceData_CharacterBase.View_Range));
+        gameCharacter.gameCharacter_AttackManager.attackArea.SetScale_AttackRange(System.Convert.ToSingle(characterBalanceData_CharacterBase.Attack_Range, CultureInfo.InvariantCulture));
+        gameCharacter.gameCharacter_AttackManager.attackArea.SetScale_FieldOfViewRange(System.Convert.ToSingle(characterBalanceData_CharacterBase.View_Range, CultureInfo.InvariantCulture));
 
-        MOV_Base = System.Convert.ToSingle(characterBalanceData_CharacterStatus.MOV_Base);
-        Move_Delay = System.Convert.ToSingle(characterBalanceData_CharacterBase.Move_Delay);
-        SPIN_Base = System.Convert.ToSingle(characterBalanceData_CharacterStatus.SPIN_Base);
+        MOV_Base = System.Convert.ToSingle(characterBalanceData_CharacterStatus.MOV_Base, CultureInfo.InvariantCulture);
+        Move_Delay = System.Convert.ToSingle(characterBalanceData_CharacterBase.Move_Delay, CultureInfo.InvariantCulture);
+        SPIN_Base = System.Convert.ToSingle(characterBalanceData_CharacterStatus.SPIN_Base, CultureInfo.InvariantCulture);
 
         gameCharacter.energyController.MaxHP = System.Convert.ToInt32(characterBalanceData_CharacterStatus.HP_Base);
         gameCharacter.energyController.CurrentHP = System.Convert.ToInt32(characterBalanceData_CharacterStatus.HP_Base);
         gameCharacter.energyController.DEF_Base = System.Convert.ToInt32(characterBalanceData_CharacterStatus.DEF_Base);
 
-        DASH_Base = System.Convert.ToSingle(dash.DashSpeed);
-        gameCharacter.dashController.MaxST = System.Convert.ToSingle(characterBalanceData_CharacterStatus.DashGauge_Base);
-        gameCharacter.dashController.CurrentST = System.Convert.ToSingle(characterBalanceData_CharacterStatus.DashGauge_Base);
-        gameCharacter.dashController.AddST = System.Convert.ToSingle(characterBalanceData_CharacterStatus.DashRecovery_Base);
-        gameCharacter.dashController.SpendST = System.Convert.ToSingle(dash.DashGauge_Down);
-        gameCharacter.dashController.OverHitTime = System.Convert.ToSingle(dash.DashOverHitTime);
+        DASH_Base = System.Convert.ToSingle(dash.DashSpeed, CultureInfo.InvariantCulture);
+        gameCharacter.dashController.MaxST = System.Convert.ToSingle(characterBalanceData_CharacterStatus.DashGauge_Base, CultureInfo.InvariantCulture);
+        gameCharacter.dashController.CurrentST = System.Convert.ToSingle(characterBalanceData_CharacterStatus.DashGauge_Base, CultureInfo.InvariantCulture);
+        gameCharacter.dashController.AddST = System.Convert.ToSingle(characterBalanceData_CharacterStatus.DashRecovery_Base, CultureInfo.InvariantCulture);
+        gameCharacter.dashController.SpendST = System.Convert.ToSingle(dash.DashGauge_Down, CultureInfo.InvariantCulture);
+        gameCharacter.dashController.OverHitTime = System.Convert.ToSingle(dash.DashOverHitTime, CultureInfo.InvariantCulture);
 
-        DieDropPoint = float.Parse(Singleton<BalanceDataManager>.Instance.GetData("DieDropPoint"));
+        DieDropPoint = float.Parse(Singleton<BalanceDataManager>.Instance.GetData("DieDropPoint"), CultureInfo.InvariantCulture);
     }
 
 

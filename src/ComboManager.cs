@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using UniRx;
+using System.Globalization;
 
 public class ComboManager : MonoBehaviour
 {
@@ -24,8 +25,8 @@ public class ComboManager : MonoBehaviour
 
         // Both values come from balance data on each Reset. float.Parse throws if a key is missing
         // or not numeric.
-        comboTime = float.Parse(BalanceDataManager.Instance.GetData("comboTime"));
-        comboDamage = float.Parse(BalanceDataManager.Instance.GetData("comboDamage"));
+        comboTime = float.Parse(BalanceDataManager.Instance.GetData("comboTime"), CultureInfo.InvariantCulture);
+        comboDamage = float.Parse(BalanceDataManager.Instance.GetData("comboDamage"), CultureInfo.InvariantCulture);
 
         foreach (var item in ComboImgs)
         {

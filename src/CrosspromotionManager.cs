@@ -88,7 +88,7 @@ public class CrosspromotionManager : Singleton<CrosspromotionManager>
 		string _PATH = "LocalData_" + AppSwitch.Instance.AppID + ".es?tag=DataCrosspromotion_";
 
 		if (ES2.Exists (_PATH + key)) {
-			_sReturn = ES2.Load<string> (_PATH + key);
+			_sReturn = ES2.Load<string> (_PATH + key + "&encrypt=true");
 		}
 
 		return _sReturn;

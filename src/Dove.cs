@@ -8,6 +8,7 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class Dove : Photon.PunBehaviour {
 	#region Value_Setting
@@ -141,6 +142,7 @@ public class Dove : Photon.PunBehaviour {
                 {
                     photonView.RPC("ShowEffect_Shield_RPC", PhotonTargets.All);
                 }
+                ShieldTimer.Dispose ();
                 ShieldTimer = Observable.Timer(TimeSpan.FromSeconds (3))
                     .Subscribe(_ => {
                         if (PhotonNetwork.connected) {
@@ -267,7 +269,7 @@ public class Dove : Photon.PunBehaviour {
         {
 			
 			var c = 1 + ChildDoves.Count;
-			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0]) + c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1]) * (c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2])));
+			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0], CultureInfo.InvariantCulture) + c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1], CultureInfo.InvariantCulture) * (c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2], CultureInfo.InvariantCulture)));
 		
 			if(1 + ChildDoves.Count == 1)
             {
@@ -289,7 +291,7 @@ public class Dove : Photon.PunBehaviour {
 		
 
 			c = 1 + ChildDoves.Count;
-			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0]) + c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1]) * (c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2])));
+			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0], CultureInfo.InvariantCulture) + c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1], CultureInfo.InvariantCulture) * (c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2], CultureInfo.InvariantCulture)));
 			if(Exp < needAddExp)
             {
 				break;
@@ -302,10 +304,10 @@ public class Dove : Photon.PunBehaviour {
 		
 		float defaultscale = 0.4f;
 		var c = 1 + ChildDoves.Count;
-		float addingScale = ((float)(c / Convert.ToInt32(Singleton<CustomGameBalanceData>.Instance.doveSize.count) + 1)) * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveSize.sizeMeasure);
+		float addingScale = ((float)(c / Convert.ToInt32(Singleton<CustomGameBalanceData>.Instance.doveSize.count) + 1)) * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveSize.sizeMeasure, CultureInfo.InvariantCulture);
 		defaultscale += addingScale;
-		if(defaultscale > float.Parse (Singleton<CustomGameBalanceData> 	.Instance.doveSize.maxSize)){
-			defaultscale = float.Parse (Singleton<CustomGameBalanceData> .Instance.doveSize.maxSize);
+		if(defaultscale > float.Parse (Singleton<CustomGameBalanceData> 	.Instance.doveSize.maxSize, CultureInfo.InvariantCulture)){
+			defaultscale = float.Parse (Singleton<CustomGameBalanceData> .Instance.doveSize.maxSize, CultureInfo.InvariantCulture);
 		}
 
 		if(Scale.localScale.x < defaultscale){

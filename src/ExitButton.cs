@@ -5,6 +5,7 @@ using UniRx;
 public class ExitButton : MonoBehaviour
 {
     private bool OnlyOne = true;
+    private IDisposable enableTimer = Disposable.Empty;
 
     /// <summary>
     /// The button stays inert for 5 s after each enable.
@@ -13,7 +14,8 @@ public class ExitButton : MonoBehaviour
     {
         OnlyOne = false;
         var source = Observable.Timer(TimeSpan.FromSeconds(5));
-        source.Subscribe(_ =>
+        enableTimer.Dispose();
+        enableTimer = source.Subscribe(_ =>
         {
             OnlyOne = true;
         });

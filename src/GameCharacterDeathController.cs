@@ -21,12 +21,13 @@ public class GameCharacterDeathController : Photon.PunBehaviour
     IDisposable GameOverTimer = Disposable.Empty;
 
     /// <summary>
-    /// A new master client destroys dead characters it has taken over, except its own player.
+    /// A new master client destroys dead characters it has taken over, but no player's character:
+    /// its owner's game-over timer runs on it.
     /// </summary>
     public virtual void OnMasterClientSwitched(PhotonPlayer newMasterClient)
     {
         if (PhotonNetwork.isMasterClient && IsDeath) {
-            if(!photonView.isMine || gameCharacter.CurrentPlayerType != GameCharacter.PlayerType.Player){
+            if(gameCharacter.CurrentPlayerType != GameCharacter.PlayerType.Player){
                 PhotonNetwork.Destroy (gameObject);
             }
         }

@@ -386,10 +386,12 @@ public class GameCharacter_AttackManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Only the move timer is disposed here; the cooldown timer is left running.
+	/// Disposes the cooldown and move timers.
 	/// </summary>
 	public void OnDestroy()
 	{
+		AttackCheckTimer.Dispose();
+		AttackCheckTimer = Disposable.Empty;
 		AttackAfterMoveCheckTimer.Dispose();
 		AttackAfterMoveCheckTimer = Disposable.Empty;
 	}

@@ -4,6 +4,7 @@ using PathologicalGames;
 using TMPro;
 using UniRx;
 using UnityEngine;
+using System.Globalization;
 
 public class GamePlayManager : MonoBehaviour
 {
@@ -56,7 +57,7 @@ public class GamePlayManager : MonoBehaviour
         BattleText.GetComponent<Animator>().Play("Play", -1, 0.0f);
 
         startSec = Time.realtimeSinceStartup;
-        var playTime = float.Parse(Singleton<BalanceDataManager>.Instance.GetData("playTimeFreeForAll"));
+        var playTime = float.Parse(Singleton<BalanceDataManager>.Instance.GetData("playTimeFreeForAll"), CultureInfo.InvariantCulture);
         TimeText.text = FloatToTime(playTime);
 
         Next120SecondTimer.Dispose();

@@ -140,8 +140,8 @@ public class GamePlayRank : Photon.PunBehaviour
             }
 
         for (var m = 0; m < list.Count; m++)
-            if (list[m].Name.Equals(name) && GamePlay.Instance.gameController.gameCharacter != null &&
-                GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.Name.text.Equals(name))
+            if (GamePlay.Instance.gameController.gameCharacter != null &&
+                GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.Name.text.Equals(list[m].Name))
             {
                 MyName.text = list[m].Name;
                 MyRank.text = (m + 1).ToString();

@@ -82,7 +82,7 @@ public class GameSettingManager : Singleton<GameSettingManager>
         string value = null;
         // Each key is a separate tag in one file per AppID. A missing tag returns null, which
         // Awake treats as first run.
-        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key)) value = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key);
+        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key)) value = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key + "&encrypt=true");
         return value;
     }
 

@@ -80,7 +80,7 @@ public class GameStartManager : Singleton<GameStartManager>
 
     /// <summary>
     /// Runs when the ghost-play request returns; only Success or AlreadyUser continue to connecting
-    /// Photon, any other code leaves the loading view as it was.
+    /// Photon, any other code starts the match offline.
     /// </summary>
     public void Protocol_GetGhostPlay_Complete(DefineType.ResponseCode rCode, string rDataStr)
     {
@@ -112,8 +112,10 @@ public class GameStartManager : Singleton<GameStartManager>
             
             GamePlay.Instance.tordalio_NetworkManager.ConnectServer();
         }
-        else if (rCode == DefineType.ResponseCode.Fail)
+        else
         {
+            CurrentGameStartType = GameStartType.Offline;
+            PhotonNetwork.offlineMode = true;
         }
     }
 

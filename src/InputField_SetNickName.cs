@@ -61,6 +61,7 @@ public class InputField_SetNickName : MonoBehaviour
 
         if (canSetNickName == true)
         {
+            GetComponent<InputField>().text = numberName;
             Protocol_RegistNickName.Request(Protocol_RegistNickName_Complete, numberName);
         }
         else
@@ -75,11 +76,12 @@ public class InputField_SetNickName : MonoBehaviour
         {
             RES_RegistNickName res_registnickname = JsonFx.Json.JsonReader.Deserialize<RES_RegistNickName>(rDataStr);
 
-            // Stores the field text as it is now, not the truncated name that was sent.
+            // The field holds the truncated name that was sent.
             InstantDeviceID.Instance.SetNickName(GetComponent<InputField>().text);
         }
         else if (rCode == DefineType.ResponseCode.Fail)
         {
+            GetComponent<InputField>().text = InstantDeviceID.Instance.GetNickName();
         }
     }
 

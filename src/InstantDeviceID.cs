@@ -9,7 +9,7 @@ public class InstantDeviceID : Singleton<InstantDeviceID>
     {
         string ID = "Guest";
         // If no nickname has been stored, "Guest" is returned.
-        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=NickName")) ID = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=NickName");
+        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=NickName")) ID = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=NickName&encrypt=true");
         return ID;
     }
 
@@ -24,7 +24,7 @@ public class InstantDeviceID : Singleton<InstantDeviceID>
     {
         int ID = 0;
         // Returns 0 until the login response has stored a server-assigned ID.
-        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=UniqueID")) ID = ES2.Load<int>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=UniqueID");
+        if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=UniqueID")) ID = ES2.Load<int>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=UniqueID&encrypt=true");
         return ID;
     }
 
@@ -43,7 +43,7 @@ public class InstantDeviceID : Singleton<InstantDeviceID>
 
         if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=InstantDeviceID"))
         {
-            instantID = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=InstantDeviceID");
+            instantID = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=InstantDeviceID&encrypt=true");
         }
         else
         {

@@ -132,8 +132,8 @@ public class LCSocialShareCamera : MonoBehaviour
 		RenderTexture rth = RenderTexture.active;
         RenderTexture.active = keepRenderTexture;
 
-        KeepScreenshot = new Texture2D(size_x, size_x, TextureFormat.RGB24, false);
-        KeepScreenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.width), 0, 0);
+        KeepScreenshot = new Texture2D(size_x, size_y, TextureFormat.RGB24, false);
+        KeepScreenshot.ReadPixels(new Rect(0, 0, size_x, size_y), 0, 0);
         KeepScreenshot.Apply();
 
 		RenderTexture.active = rth;

@@ -357,7 +357,7 @@ public class LocalDataManager : Singleton<LocalDataManager> {
 		if ( ES2.Exists ( "SaveData_" + Singleton<AppSwitch>.Instance.AppID 
 		                 + ".es?tag=" + "GameData_" + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_" + key ) ) {
 			data = ES2.Load <string> ( "SaveData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "GameData_" 
-			                          + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_"  + key );
+			                          + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_"  + key + "&encrypt=true" );
 		}
 
 

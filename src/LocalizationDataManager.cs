@@ -39,7 +39,7 @@ public class LocalizationDataManager : Singleton<LocalizationDataManager> {
 	{
 		string data = null;
 		if ( ES2.Exists ( "LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "LocalizationData_" + key ) ) {
-			data = ES2.Load <string> ( "LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "LocalizationData_" + key  );
+			data = ES2.Load <string> ( "LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "LocalizationData_" + key + "&encrypt=true" );
 		}
 
 		return data;
@@ -69,7 +69,7 @@ public class LocalizationDataManager : Singleton<LocalizationDataManager> {
 		// Tag is language and key concatenated with no separator, e.g. "English" + "title" gives
 		// "LocalizationData_Englishtitle".
 		if ( ES2.Exists ( "LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "LocalizationData_" + lang + key ) ) {
-			string json = ES2.Load <string> ( "LocalData_"  + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "LocalizationData_"  + lang + key  );
+			string json = ES2.Load <string> ( "LocalData_"  + Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "LocalizationData_"  + lang + key + "&encrypt=true" );
 			item = JsonFx.Json.JsonReader.Deserialize <PData_LocalizationItem> ( json );
 		}
 	

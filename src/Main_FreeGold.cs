@@ -114,7 +114,8 @@ public class Main_FreeGold : MonoBehaviour
 				}
 				else
 				{
-					CheckFreeVideoTime			();
+					// The cooldown is over but no video is loaded yet: checks again in half a second.
+					freeAdsTimer													= Observable.Timer(TimeSpan.FromSeconds(0.5)).Subscribe(_ => CheckFreeVideoTime());
 				}
 				
 			}

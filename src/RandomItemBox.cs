@@ -14,7 +14,7 @@ public class RandomItemBox : MonoBehaviour
 		{
 			other.gameObject.GetComponent<GameCharacter>().SetSpecialAttack();
 		}
-		// Destroys the entering object whether or not it had a GameCharacter.
-		GameObject.Destroy(other.gameObject);
+		// The box is used up whether or not the entering object had a GameCharacter.
+		GameObject.Destroy(gameObject);
 	}
 }

@@ -5,6 +5,7 @@ using JsonFx.Json;
 using MiniGame;
 
 using CodeStage.AntiCheat.ObscuredTypes;
+using System.Globalization;
 
 public class Result_Panel : MonoBehaviour
 {
@@ -67,7 +68,7 @@ public class Result_Panel : MonoBehaviour
 
         // Reward = c0 + s*c1*(s*c2), i.e. quadratic in score s. With c0=10, c1=0.5, c2=0.1, s=20:
         // 10 + 20*0.5*2 = 30. Balance strings must parse as floats or this throws.
-        int tRewardGold = (int)(float.Parse (tBalanceData_InGameRewardGold.count [0]) + (int)GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.StarPoint * float.Parse (tBalanceData_InGameRewardGold.count [1]) * ((int)GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.StarPoint * float.Parse (tBalanceData_InGameRewardGold.count [2])));
+        int tRewardGold = (int)(float.Parse (tBalanceData_InGameRewardGold.count [0], CultureInfo.InvariantCulture) + (int)GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.StarPoint * float.Parse (tBalanceData_InGameRewardGold.count [1], CultureInfo.InvariantCulture) * ((int)GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.StarPoint * float.Parse (tBalanceData_InGameRewardGold.count [2], CultureInfo.InvariantCulture)));
 
         // Caps the reward; a missing or non-numeric "maxRewardGold" throws here.
         int tMaxRewardGold = int.Parse (Singleton<BalanceDataManager>.Instance.GetData ("maxRewardGold"));

@@ -38,7 +38,7 @@ public class SessionManager : Singleton<SessionManager>
         // When nothing is stored, the type is "Guest", which IsLogin treats as not logged in.
         string sType = "Guest";
         if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=SessionType"))
-            sType = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=SessionType");
+            sType = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=SessionType&encrypt=true");
         return sType;
     }
 
@@ -48,7 +48,7 @@ public class SessionManager : Singleton<SessionManager>
         // Returns an empty string, not null, when no ID has been stored.
         string sID = string.Empty;
         if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=SessionID"))
-            sID = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=SessionID");
+            sID = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=SessionID&encrypt=true");
         return sID;
     }
 }

@@ -16,6 +16,7 @@ public class SpringiTween : MonoBehaviour
 	private Vector3 beforePos = Vector3.zero;
 	private Vector3 beforeAcc = Vector3.zero;
 	private Vector3 currentAcc = Vector3.zero;
+	private IDisposable fixedUpdateDisposable = Disposable.Empty;
 
     public SpringiTween()
     {
@@ -26,7 +27,7 @@ public class SpringiTween : MonoBehaviour
 		beforePos = transform.position;
         // Local flag shared by the closures; it blocks new punches for 0.5 seconds after each one.
         bool isTrigger = false;
-		Observable.EveryFixedUpdate().Subscribe<long>(delegate (long _)
+		fixedUpdateDisposable = Observable.EveryFixedUpdate().Subscribe<long>(delegate (long _)
 		{
 			// Ten times the position change over the last fixed step, pointing backwards; only its
 			// sign and size are used.
@@ -80,5 +81,10 @@ public class SpringiTween : MonoBehaviour
 			beforePos = transform.position;
 
 		});
+	}
+
+	public void OnDestroy()
+	{
+		fixedUpdateDisposable.Dispose();
 	}
 }

@@ -26,7 +26,7 @@ public class Text_DistanceList : MonoBehaviour
 
 	public void Reset()
 	{
-		for (int i = 0; i < this.transform.childCount; i++)
+		for (int i = this.transform.childCount - 1; i >= 0; i--)
 		{
 			Transform x_DistanceObject = this.transform.GetChild(i);
 			// Only despawns children the pool spawned; others are left as they are.

@@ -6,7 +6,7 @@ using System.Linq;
 /// </summary>
 public abstract class GameTest : EngineTest
 {
-	protected readonly GameServer.Server Server = new GameServer.Server ();
+	protected GameServer.Server Server = new GameServer.Server ();
 	protected readonly Session Game;
 
 	protected GameTest ()

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -72,6 +73,20 @@ public class MatchTests : GameTest
 			Assert.Contains ("/StatusInfo/Name \"" + ghost + "\"", screen);
 		Assert.DoesNotContain ("\"AI_0\"", screen);
 		Assert.Equal (BalanceCounts (), Counts ());
+	}
+
+	[Fact]
+	public void BalanceDecimalsReadAlikeWhereACommaIsTheDecimalSeparator ()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			StartMatch ("Button_Start_Offline");
+			Assert.Equal (0.8f, Player.characterBalanceController.Attack_Delay_Base);
+			Assert.Equal (1.5f, Player.dashController.OverHitTime);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -46,6 +46,15 @@ public class MenuTests : GameTest
 		Do ("click BuyButton");
 		Game.Start ();
 		Assert.Contains ("Main/Main_UI/Text_Gold \"0\"", Do ("screen"));
+
+		// A server that no longer knows the device makes it again and signs it in.
+		int port = Server.Port;
+		Server.Stop ();
+		Server = new GameServer.Server ();
+		Server.Start (port);
+		Post ("Create_v1", new { DeviceID = "rival" });
+		Game.Start ();
+		Assert.Contains ("Text_Id \"ID : Guest1007\"", Do ("click Button_Settings") + Do ("screen"));
 	}
 
 	[Fact]

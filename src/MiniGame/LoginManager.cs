@@ -39,6 +39,7 @@ namespace MiniGame
             {
                 case ResponseCode.Success:
                     // 정상
+                    Protocol_Login.Request(Protocol_Login_Complete);
                     break;
                 case ResponseCode.AlreadyUser:
                     // 정상

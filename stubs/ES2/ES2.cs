@@ -1,10 +1,13 @@
 // Stand-in for Easy Save 2 (ES2): values kept by file name and tag, one JSON file per file name
 // under Application.persistentDataPath holding an object of tag -> value, serialized through
-// Newtonsoft.Json. The "encrypt" and "password" parameters are ignored. A loaded value is a fresh
-// object read back from JSON.
+// Newtonsoft.Json. A path with "encrypt=true" keeps the value's JSON AES-encrypted under a key made
+// from its "password" (or a fixed one), so it reads back only through a path that asks for the same.
+// A loaded value is a fresh object read back from JSON.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -19,6 +22,7 @@ public static class ES2
 	{
 		var at = new ES2Path (identifier);
 		JToken token = param == null ? JValue.CreateNull () : JToken.FromObject (param, serializer);
+		if (at.encrypt) token = Convert.ToBase64String (Cipher (at).EncryptCbc (Encoding.UTF8.GetBytes (token.ToString (Formatting.None)), new byte [16]));
 		lock (gate) {
 			JObject data = Read (at) ?? new JObject ();
 			data [at.tag] = token;
@@ -36,6 +40,7 @@ public static class ES2
 			if (data == null || !data.TryGetValue (at.tag, out token))
 				throw new KeyNotFoundException ("ES2.Load: nothing saved at \"" + identifier + "\"");
 		}
+		if (at.encrypt) token = Parse (Encoding.UTF8.GetString (Cipher (at).DecryptCbc (Convert.FromBase64String ((string)token), new byte [16])));
 		return token.ToObject<T> (serializer);
 	}
 
@@ -67,11 +72,22 @@ public static class ES2
 	static JObject Read (ES2Path at)
 	{
 		string file = at.FullPath;
-		if (!File.Exists (file)) return null;
-		using (var reader = new JsonTextReader (new StringReader (File.ReadAllText (file)))) {
+		return File.Exists (file) ? (JObject)Parse (File.ReadAllText (file)) : null;
+	}
+
+	static JToken Parse (string json)
+	{
+		using (var reader = new JsonTextReader (new StringReader (json))) {
 			reader.DateParseHandling = DateParseHandling.None;
-			return JObject.Load (reader);
+			return JToken.Load (reader);
 		}
+	}
+
+	static Aes Cipher (ES2Path at)
+	{
+		Aes aes = Aes.Create ();
+		aes.Key = SHA256.HashData (Encoding.UTF8.GetBytes (at.password ?? "ES2"));
+		return aes;
 	}
 
 	static void Write (ES2Path at, JObject data)
@@ -83,12 +99,14 @@ public static class ES2
 		File.Move (temp, file, true);
 	}
 
-	/// <summary>"file.es?tag=x&amp;encrypt=true&amp;password=..." split into file name and tag.</summary>
+	/// <summary>"file.es?tag=x&amp;encrypt=true&amp;password=..." split into file name, tag and cipher.</summary>
 	struct ES2Path
 	{
 		public readonly string file;
 		public readonly string tag;
 		public readonly bool hasTag;
+		public readonly bool encrypt;
+		public readonly string password;
 
 		public ES2Path (string identifier)
 		{
@@ -97,6 +115,8 @@ public static class ES2
 			file = q < 0 ? identifier : identifier.Substring (0, q);
 			tag = "";
 			hasTag = false;
+			encrypt = false;
+			password = null;
 			if (q < 0) return;
 			foreach (string part in identifier.Substring (q + 1).Split ('&')) {
 				int eq = part.IndexOf ('=');
@@ -104,6 +124,8 @@ public static class ES2
 					tag = part.Substring (eq + 1);
 					hasTag = true;
 				}
+				if (part == "encrypt=true") encrypt = true;
+				if (eq > 0 && part.Substring (0, eq) == "password") password = part.Substring (eq + 1);
 			}
 		}
 
