@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 using GoogleMobileAds.Api;
 using JsonFx.Json;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using JsonFx.Json;
-using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using UnityEngine.UI;
 using UniRx;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using System;
-using System.Xml.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using JsonFx.Json;
 using System;
-using static DefineType;
 
 public class BalanceDataManager : Singleton<BalanceDataManager>
 {

@@ -1,7 +1,5 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 using JsonFx.Json;
-using ES2Types;
 using UnityEngine;
 
 /// <summary>

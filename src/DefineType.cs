@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-
 
 public class DefineType 
 {

@@ -1,4 +1,3 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
@@ -6,8 +5,6 @@ using System.Linq;
 using TMPro;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 using System.Globalization;
 
 public class Dove : Photon.PunBehaviour {
