@@ -21,20 +21,20 @@ public class AttackArea : MonoBehaviour
 
     public Collider CheckCollider_AttackRange()
     {
-        Collider ba = null;
-        Collider[] sbs = Physics.OverlapSphere(AttackArea_Collider.position, 2.5f * AttackRange);
-        ba = gameCharacter.gameCharacter_AttackManager.CheckAttackPriority(sbs);
+        Collider target = null;
+        Collider[] colliders = Physics.OverlapSphere(AttackArea_Collider.position, 2.5f * AttackRange);
+        target = gameCharacter.gameCharacter_AttackManager.CheckAttackPriority(colliders);
 
-        return ba;
+        return target;
     }
 
     public Collider CheckCollider_FieldOfViewRange()
     {
-        Collider ba = null;
-        Collider[] sbs = Physics.OverlapSphere(AttackArea_Collider.position, 2.5f * FieldOfViewRange);
-        ba = gameCharacter.gameCharacter_AttackManager.CheckAttackPriority(sbs);
+        Collider target = null;
+        Collider[] colliders = Physics.OverlapSphere(AttackArea_Collider.position, 2.5f * FieldOfViewRange);
+        target = gameCharacter.gameCharacter_AttackManager.CheckAttackPriority(colliders);
 
-        return ba;
+        return target;
     }
 
     void OnDrawGizmos()

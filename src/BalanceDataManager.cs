@@ -9,8 +9,8 @@ public class BalanceDataManager : Singleton<BalanceDataManager>
 	{
         // If no version has been stored yet, the StaticSet value is left untouched. A non-numeric
         // stored string makes Convert.ToInt32 throw.
-        string key = GetData("Balance_Version");
-        if (key != null) Singleton<StaticSet>.Instance.BalanceDataVersion = Convert.ToInt32(key);
+        string version = GetData("Balance_Version");
+        if (version != null) Singleton<StaticSet>.Instance.BalanceDataVersion = Convert.ToInt32(version);
     }
 
 	private void Start()
@@ -25,7 +25,7 @@ public class BalanceDataManager : Singleton<BalanceDataManager>
     
     public bool CheckDaily(string type)
     {
-        bool isCh = false;
+        bool isNewDay = false;
         // The UTC date is stored and compared as yyyymmdd.
         int newDate = DateTime.UtcNow.Year * 10000 + DateTime.UtcNow.Month * 100 + DateTime.UtcNow.Day;
         // The key includes the app version, so each new version starts with no stored day and
@@ -33,10 +33,10 @@ public class BalanceDataManager : Singleton<BalanceDataManager>
         int befDate = PlayerPrefs.GetInt("CheckDaily_" + type + (string)Singleton<StaticSet>.Instance.AppVersion, 0);
         if (befDate == 0 || newDate != befDate)
         {
-            isCh = true;
+            isNewDay = true;
             PlayerPrefs.SetInt("CheckDaily_" + type + (string)Singleton<StaticSet>.Instance.AppVersion, newDate);
         }
-        return isCh;
+        return isNewDay;
     }
 
     // BalanceData 저장

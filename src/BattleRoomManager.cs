@@ -11,7 +11,7 @@ public class BattleRoomManager : MonoBehaviour
 
     public bool Pay_Room(RoomType rType)
     {
-        bool happy = false;
+        bool paid = false;
 
         int currentCoin = Singleton<LocalDataManager>.Instance.GetCoin();
         if (rType == RoomType.Level_1)
@@ -19,7 +19,7 @@ public class BattleRoomManager : MonoBehaviour
             if (currentCoin >= 100)
             {
                 Singleton<LocalDataManager>.Instance.SetCoin(currentCoin - 100);
-                happy = true;
+                paid = true;
             }
         }
         else if (rType == RoomType.Level_2)
@@ -27,7 +27,7 @@ public class BattleRoomManager : MonoBehaviour
             if (currentCoin >= 100)
             {
                 Singleton<LocalDataManager>.Instance.SetCoin(currentCoin - 100);
-                happy = true;
+                paid = true;
             }
         }
         else if (rType == RoomType.Level_3)
@@ -35,11 +35,11 @@ public class BattleRoomManager : MonoBehaviour
             if (currentCoin >= 100)
             {
                 Singleton<LocalDataManager>.Instance.SetCoin(currentCoin - 100);
-                happy = true;
+                paid = true;
             }
         }
 
-        return happy;
+        return paid;
     }
 
     public void SetWaitCountText()

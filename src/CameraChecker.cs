@@ -23,16 +23,16 @@ public class CameraChecker : Singleton<CameraChecker>
 
     public void CheckCameraPosition()
     {
-        int y = 10;
-        bool x = false;
+        int firstEmptyRow = 10;
+        bool rowHasBlock = false;
 
         for (int j = 0; j < 10; j++)
         {
-            x = false;
+            rowHasBlock = false;
             for (int g = 0; g < 6; g++)
             {
-                Vector3 mousePos = new Vector3(-1.5f + (g * 0.5f), screenPoint.position.y + (j * 0.5f), 0);
-                Ray ray = mCamera.ScreenPointToRay(mCamera.WorldToScreenPoint(mousePos));
+                Vector3 samplePos = new Vector3(-1.5f + (g * 0.5f), screenPoint.position.y + (j * 0.5f), 0);
+                Ray ray = mCamera.ScreenPointToRay(mCamera.WorldToScreenPoint(samplePos));
                 RaycastHit[] hits = Physics.RaycastAll(ray, 100f);
                 if (hits != null)
                 {
@@ -40,36 +40,36 @@ public class CameraChecker : Singleton<CameraChecker>
                     {
                         if (hit.collider.gameObject.name.IndexOf("Block_") > -1)
                         {
-                            x = true;
+                            rowHasBlock = true;
                             break;
                         }
                     }
                 }
-                if (x == true)
+                if (rowHasBlock == true)
                 {
                     break;
                 }
 
             }
-            if (x == false)
+            if (rowHasBlock == false)
             {
-                y = j;
+                firstEmptyRow = j;
                 break;
             }
         }
 
-        float _y = cameraMovePos.localPosition.y + (0.5f * y);
-        cameraMovePos.DOLocalMoveY(_y, 0.5f);
+        float targetY = cameraMovePos.localPosition.y + (0.5f * firstEmptyRow);
+        cameraMovePos.DOLocalMoveY(targetY, 0.5f);
 
-        if (_y + 6f >= depth_3_Y)
+        if (targetY + 6f >= depth_3_Y)
         {
             mCamera.transform.DOLocalMoveZ(depth_3_Z, 0.5f);
         }
-        else if (_y + 6f >= depth_2_Y)
+        else if (targetY + 6f >= depth_2_Y)
         {
             mCamera.transform.DOLocalMoveZ(depth_2_Z, 0.5f);
         }
-        else if (_y + 6f >= depth_1_Y)
+        else if (targetY + 6f >= depth_1_Y)
         {
             mCamera.transform.DOLocalMoveZ(depth_1_Z, 0.5f);
         }

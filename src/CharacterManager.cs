@@ -20,12 +20,12 @@ public class CharacterManager : MonoBehaviour
     public GameObject Instantiate_Mine_GameCharacter(int index)
     {
 
-        List<object> list = new List<object>();
+        List<object> instantiationData = new List<object>();
         /* 없을시 None_Player로 설정. */
-        list.Add((int)CharacterManager.PlayerType.Player);
+        instantiationData.Add((int)CharacterManager.PlayerType.Player);
 
         // PUN loads this prefab by name from Resources. The object is owned by the local player.
-        GameObject go = PhotonNetwork.Instantiate("Mine_GameCharacter_" + index, new Vector3(1000, 0, 0), Quaternion.identity, 0, list.ToArray());
+        GameObject go = PhotonNetwork.Instantiate("Mine_GameCharacter_" + index, new Vector3(1000, 0, 0), Quaternion.identity, 0, instantiationData.ToArray());
         return go;
     }
 
@@ -34,38 +34,38 @@ public class CharacterManager : MonoBehaviour
     /// </summary>
     public GameObject Instantiate_AIDove(int index, string nickName)
     {
-        List<object> list = new List<object>();
+        List<object> instantiationData = new List<object>();
         /*0 is ai */
-        list.Add(0);
-        list.Add(nickName);
+        instantiationData.Add(0);
+        instantiationData.Add(nickName);
         // Scene objects belong to the room rather than a player, and PUN allows only the master
         // client to create them.
-        GameObject goDove = PhotonNetwork.InstantiateSceneObject("Dove_" + index, new Vector3(1000, 0, 0), Quaternion.identity, 0, list.ToArray());
+        GameObject goDove = PhotonNetwork.InstantiateSceneObject("Dove_" + index, new Vector3(1000, 0, 0), Quaternion.identity, 0, instantiationData.ToArray());
         return goDove;
     }
 
     /* 없을시 None_Player로 설정. */
     public GameObject Instantiate_ChildDove(int index, Transform p)
     {
-        List<object> list = new List<object>();
-        list.Add(-1);
+        List<object> instantiationData = new List<object>();
+        instantiationData.Add(-1);
 
         GameObject go = PhotonNetwork.Instantiate("Child_Dove_" + index.ToString(),
             new Vector3(1000, 0, 0),
-            Quaternion.identity, 0, list.ToArray());
+            Quaternion.identity, 0, instantiationData.ToArray());
 
         return go;
     }
 
     public GameObject Instantiate_AIChildDove(int index, int aiIndex)
     {
-        List<object> list = new List<object>();
+        List<object> instantiationData = new List<object>();
         // The first data entry is the index of the owning AI.
-        list.Add(aiIndex);
+        instantiationData.Add(aiIndex);
 
         GameObject go = PhotonNetwork.InstantiateSceneObject("Child_Dove_" + index.ToString(),
             new Vector3(1000, 0, 0),
-            Quaternion.identity, 0, list.ToArray());
+            Quaternion.identity, 0, instantiationData.ToArray());
 
         return go;
     }

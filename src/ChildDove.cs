@@ -79,10 +79,10 @@ public class ChildDove : Photon.PunBehaviour
                 {
                     // Moving by the excess over maxdistance keeps the child exactly maxdistance
                     // from the parent.
-                    var start = Vector3.MoveTowards(transform.position, ParentDove.position, currentDistance - maxdistance);
+                    var nextPosition = Vector3.MoveTowards(transform.position, ParentDove.position, currentDistance - maxdistance);
                     // The sign of x+z of the step picks between the two fixed facings; each flip
                     // happens only from the opposite yaw, so other yaws never change.
-                    if (((transform.position - start).x + (transform.position - start).z) > 0)
+                    if (((transform.position - nextPosition).x + (transform.position - nextPosition).z) > 0)
                     {
                         if (CharacterRotation.eulerAngles.y == 135)
                         {
@@ -96,7 +96,7 @@ public class ChildDove : Photon.PunBehaviour
                             CharacterRotation.eulerAngles = new Vector3(310, 135, 0);
                         }
                     }
-                    transform.position = start;
+                    transform.position = nextPosition;
                 }
             }
         });
