@@ -265,8 +265,8 @@ public class Dove : Photon.PunBehaviour {
 		for(int i = 0; i < 10; i++)
         {
 			
-			var c = 1 + ChildDoves.Count;
-			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0], CultureInfo.InvariantCulture) + c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1], CultureInfo.InvariantCulture) * (c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2], CultureInfo.InvariantCulture)));
+			var chainLength = 1 + ChildDoves.Count;
+			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0], CultureInfo.InvariantCulture) + chainLength * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1], CultureInfo.InvariantCulture) * (chainLength * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2], CultureInfo.InvariantCulture)));
 		
 			if(1 + ChildDoves.Count == 1)
             {
@@ -287,8 +287,8 @@ public class Dove : Photon.PunBehaviour {
 
 		
 
-			c = 1 + ChildDoves.Count;
-			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0], CultureInfo.InvariantCulture) + c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1], CultureInfo.InvariantCulture) * (c * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2], CultureInfo.InvariantCulture)));
+			chainLength = 1 + ChildDoves.Count;
+			needAddExp = (int)(float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[0], CultureInfo.InvariantCulture) + chainLength * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[1], CultureInfo.InvariantCulture) * (chainLength * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveCount.count[2], CultureInfo.InvariantCulture)));
 			if(Exp < needAddExp)
             {
 				break;
@@ -299,19 +299,19 @@ public class Dove : Photon.PunBehaviour {
 	public void SetScale()
     {
 		
-		float defaultscale = 0.4f;
-		var c = 1 + ChildDoves.Count;
-		float addingScale = ((float)(c / Convert.ToInt32(Singleton<CustomGameBalanceData>.Instance.doveSize.count) + 1)) * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveSize.sizeMeasure, CultureInfo.InvariantCulture);
-		defaultscale += addingScale;
-		if(defaultscale > float.Parse (Singleton<CustomGameBalanceData> 	.Instance.doveSize.maxSize, CultureInfo.InvariantCulture)){
-			defaultscale = float.Parse (Singleton<CustomGameBalanceData> .Instance.doveSize.maxSize, CultureInfo.InvariantCulture);
+		float targetScale = 0.4f;
+		var chainLength = 1 + ChildDoves.Count;
+		float addingScale = ((float)(chainLength / Convert.ToInt32(Singleton<CustomGameBalanceData>.Instance.doveSize.count) + 1)) * float.Parse(Singleton<CustomGameBalanceData>.Instance.doveSize.sizeMeasure, CultureInfo.InvariantCulture);
+		targetScale += addingScale;
+		if(targetScale > float.Parse (Singleton<CustomGameBalanceData> 	.Instance.doveSize.maxSize, CultureInfo.InvariantCulture)){
+			targetScale = float.Parse (Singleton<CustomGameBalanceData> .Instance.doveSize.maxSize, CultureInfo.InvariantCulture);
 		}
 
-		if(Scale.localScale.x < defaultscale){
-			Scale.DOScale(new Vector3(defaultscale, defaultscale, defaultscale), 0.2f);
+		if(Scale.localScale.x < targetScale){
+			Scale.DOScale(new Vector3(targetScale, targetScale, targetScale), 0.2f);
 			for(int i = 0; i < ChildDoves.Count; i++){
-				ChildDove c1 = ChildDoves[i];
-				c1.Scale.DOScale(new Vector3(defaultscale, defaultscale, defaultscale), 0.2f);
+				ChildDove childDove = ChildDoves[i];
+				childDove.Scale.DOScale(new Vector3(targetScale, targetScale, targetScale), 0.2f);
 			}
 		}
 	}
@@ -419,9 +419,9 @@ public class Dove : Photon.PunBehaviour {
              OnDisable();
 			    GamePlay.Instance.tordalio_NetworkManager.Destroy(this.gameObject);
             for (int i = 0; i < ChildDoves.Count; i++){
-				    ChildDove c1 = ChildDoves[i];
-                    photonView.RPC("MakeChicken", PhotonTargets.MasterClient, c1.transform.localPosition);
-                    GamePlay.Instance.tordalio_NetworkManager.Destroy(c1.gameObject);
+				    ChildDove childDove = ChildDoves[i];
+                    photonView.RPC("MakeChicken", PhotonTargets.MasterClient, childDove.transform.localPosition);
+                    GamePlay.Instance.tordalio_NetworkManager.Destroy(childDove.gameObject);
 			}
             if(PhotonNetwork.isMasterClient){
 			GamePlay.Instance.aiManager.CheckAIPlay ();
@@ -439,10 +439,10 @@ public class Dove : Photon.PunBehaviour {
 			OnDisable();
             GamePlay.Instance.tordalio_NetworkManager.Destroy(this.gameObject);
             for (int i = 0; i < ChildDoves.Count; i++){
-				ChildDove c1 = ChildDoves[i];
+				ChildDove childDove = ChildDoves[i];
                 
-                photonView.RPC("MakeChicken", PhotonTargets.MasterClient, c1.transform.localPosition);
-                GamePlay.Instance.tordalio_NetworkManager.Destroy(c1.gameObject);
+                photonView.RPC("MakeChicken", PhotonTargets.MasterClient, childDove.transform.localPosition);
+                GamePlay.Instance.tordalio_NetworkManager.Destroy(childDove.gameObject);
 			}
 
             if (Singleton<GameTimelineManager>.Instance.rxPropertyState.Value == GameTimelineManager.State.GamePlay)
@@ -505,29 +505,29 @@ public class Dove : Photon.PunBehaviour {
     {
         if (PhotonNetwork.isMasterClient)
         {
-            CustomData_ItemSet_Item txItem = null;
+            CustomData_ItemSet_Item chickenItem = null;
             foreach (var item in Singleton<CustomGameBalanceData>.Instance.customData_ItemSet.itemSet)
             {
                 if (item.Id == 8)
                 {
-                    txItem = item;
+                    chickenItem = item;
                     break;
                 }
             }
             var param = new List<object>();
-            param.Add(txItem.Id);
-            param.Add(txItem.Exp);
-            param.Add(txItem.Prefab);
+            param.Add(chickenItem.Id);
+            param.Add(chickenItem.Exp);
+            param.Add(chickenItem.Prefab);
            
             
 
-            GameObject foodItem = PhotonNetwork.InstantiateSceneObject(txItem.Prefab, new Vector3(1000, 0, 0), Quaternion.identity, 0, param.ToArray());
+            GameObject foodItem = PhotonNetwork.InstantiateSceneObject(chickenItem.Prefab, new Vector3(1000, 0, 0), Quaternion.identity, 0, param.ToArray());
             foodItem.transform.SetParent(GamePlay.Instance.foodItemManager.FoodSet);
             foodItem.transform.localPosition = pos;
             Food food = foodItem.GetComponent<Food>();
-            food.Id = txItem.Id;
-            food.Exp = txItem.Exp;
-            food.Prefab = txItem.Prefab;
+            food.Id = chickenItem.Id;
+            food.Exp = chickenItem.Exp;
+            food.Prefab = chickenItem.Prefab;
             food.SetState();
 
         }
