@@ -78,7 +78,7 @@ public class DashController : MonoBehaviour
             OverHitTimer.Dispose();
             OverHitTimer = Disposable.Empty;
             OverHitTimer = Observable
-                .Timer(TimeSpan.FromSeconds((float)OverHitTime))
+                .Timer(TimeSpan.FromSeconds(OverHitTime))
                 .Subscribe(_ =>
                 {
                     SteminaBarColor.color = new Color32(252, 184, 43, 255);

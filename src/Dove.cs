@@ -104,7 +104,7 @@ public class Dove : Photon.PunBehaviour {
             {
                 Destroy(Flag.transform.GetChild(i).gameObject);
             }
-            GameObject flag = (GameObject)Instantiate(flagPrefab);
+            GameObject flag = Instantiate(flagPrefab);
         flag.transform.SetParent(Flag.transform);
             flag.transform.localPosition = new Vector3(0, 0, 0);
             flag.transform.localEulerAngles = new Vector3(0, 0, 0);
