@@ -316,8 +316,8 @@ public class GameCharacterPhotonController : Photon.PunBehaviour {
 	public void SetDefencePower()
 	{
 		if (photonView.isMine) {
-			int currentHP = gameCharacter.energyController.DEF_Base;
-			photonView.RPC ("RPC_SetDefencePower", PhotonTargets.All,currentHP);
+			int defence = gameCharacter.energyController.DEF_Base;
+			photonView.RPC ("RPC_SetDefencePower", PhotonTargets.All,defence);
 		}
 	}
 
@@ -383,8 +383,8 @@ public class GameCharacterPhotonController : Photon.PunBehaviour {
 	public void SetStarPoint()
 	{
 		if (photonView.isMine) {
-			int kill = int.Parse (gameCharacter.gameCharacterStatusInfo.StarPoint.ToString());
-			photonView.RPC ("RPC_SetStarPoint", PhotonTargets.All, kill);
+			int starPoint = int.Parse (gameCharacter.gameCharacterStatusInfo.StarPoint.ToString());
+			photonView.RPC ("RPC_SetStarPoint", PhotonTargets.All, starPoint);
 		}
 	}
 

@@ -9,7 +9,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
     protected GameSoundManager() { }
 
     // 최대 거리 제한
-    private float distanceMin = 18f;
+    private float distanceMax = 18f;
 
     // 기본 버튼 클릭 사운드
     public void PlayClick()
@@ -28,7 +28,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         {
             // pos must not be null. It is only read when a character exists.
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -44,7 +44,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -60,7 +60,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -76,7 +76,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -92,7 +92,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -108,7 +108,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -124,7 +124,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)
@@ -142,7 +142,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
         if (GamePlay.Instance.gameController.gameCharacter != null)
         {
             float distance = Vector3.Distance(GamePlay.Instance.gameController.gameCharacter.transform.position, pos.position);
-            if (distance > distanceMin) return;
+            if (distance > distanceMax) return;
         }
 
         if (Singleton<GameSettingManager>.Instance.IsSound)

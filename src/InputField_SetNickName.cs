@@ -29,17 +29,17 @@ public class InputField_SetNickName : MonoBehaviour
     /// </summary>
     public void EndEdit()
     {
-        string numberName = GetComponent<InputField>().text;
+        string nickName = GetComponent<InputField>().text;
         bool canSetNickName = true;
 
-        if (numberName.Length > 0)
+        if (nickName.Length > 0)
         {
-            if (numberName.Length > 9)
+            if (nickName.Length > 9)
             {
-                numberName = numberName.Substring(0, 9);
+                nickName = nickName.Substring(0, 9);
             }
 
-            foreach (var inputChar in numberName.ToCharArray())
+            foreach (var inputChar in nickName.ToCharArray())
             {
                 if (CheckEnglishNumber(inputChar.ToString()) == false)
                 {
@@ -54,15 +54,15 @@ public class InputField_SetNickName : MonoBehaviour
             canSetNickName = false;
         }
 
-        if (numberName.Equals(InstantDeviceID.Instance.GetNickName()))
+        if (nickName.Equals(InstantDeviceID.Instance.GetNickName()))
         {
             canSetNickName = false;
         }
 
         if (canSetNickName == true)
         {
-            GetComponent<InputField>().text = numberName;
-            Protocol_RegistNickName.Request(Protocol_RegistNickName_Complete, numberName);
+            GetComponent<InputField>().text = nickName;
+            Protocol_RegistNickName.Request(Protocol_RegistNickName_Complete, nickName);
         }
         else
         {
