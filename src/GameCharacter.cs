@@ -543,10 +543,10 @@ public class GameCharacter : Photon.MonoBehaviour
     public void DropStars()
     {
         //내가 소유한 별의 양 * DieDropPoint 만큼 떨어진다.
-        int value = (int)((int)gameCharacterStatusInfo.StarPoint * characterBalanceController.DieDropPoint);
+        int dropCount = (int)((int)gameCharacterStatusInfo.StarPoint * characterBalanceController.DieDropPoint);
 
-        if (value > 0) {
-            gameCharacterPhotonController.DropStar (value);
+        if (dropCount > 0) {
+            gameCharacterPhotonController.DropStar (dropCount);
         }
     }
 }

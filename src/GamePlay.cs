@@ -78,8 +78,8 @@ public class GamePlay : MonoBehaviour
     {
         if (_instance == null)
         {
-            var gameObject = GameObject.Find("GamePlay");
-            if (gameObject != null) _instance = gameObject.GetComponent<GamePlay>();
+            var gamePlayObject = GameObject.Find("GamePlay");
+            if (gamePlayObject != null) _instance = gamePlayObject.GetComponent<GamePlay>();
         }
     }
 }

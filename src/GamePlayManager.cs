@@ -45,9 +45,9 @@ public class GamePlayManager : MonoBehaviour
 
     public void SetCharacterEffect(int type)
     {
-        var transform = PoolManager.Pools["PoolManager"].Spawn("fx_Bush_" + type);
-        transform.SetParent(GamePlay.Instance.characterMover.transform);
-        transform.localPosition = Vector3.zero;
+        var effect = PoolManager.Pools["PoolManager"].Spawn("fx_Bush_" + type);
+        effect.SetParent(GamePlay.Instance.characterMover.transform);
+        effect.localPosition = Vector3.zero;
     }
 
     public void StartGame_120Second()
@@ -64,8 +64,8 @@ public class GamePlayManager : MonoBehaviour
         Next120SecondTimer = Disposable.Empty;
         Next120SecondTimer = Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(_ =>
         {
-            var num = Time.realtimeSinceStartup - startSec;
-            if (num >= playTime)
+            var elapsed = Time.realtimeSinceStartup - startSec;
+            if (elapsed >= playTime)
             {
                 Next120SecondTimer.Dispose();
                 Next120SecondTimer = Disposable.Empty;
@@ -75,7 +75,7 @@ public class GamePlayManager : MonoBehaviour
             }
             else
             {
-                TimeText.text = FloatToTime(playTime - (int) num);
+                TimeText.text = FloatToTime(playTime - (int) elapsed);
             }
         });
     }
@@ -83,13 +83,13 @@ public class GamePlayManager : MonoBehaviour
     public string FloatToTime(float time)
     {
         var result = string.Empty;
-        var num = (int) time;
-        result = num / 60 + ":";
-        var num2 = num % 60;
-        if (num2 > 9)
-            result += num2;
+        var totalSeconds = (int) time;
+        result = totalSeconds / 60 + ":";
+        var seconds = totalSeconds % 60;
+        if (seconds > 9)
+            result += seconds;
         else
-            result = result + "0" + num2;
+            result = result + "0" + seconds;
 
         return result;
     }

@@ -67,31 +67,31 @@ public class GamePlayRank : Photon.PunBehaviour
     [PunRPC]
     public void RPC_DeleteText(string name)
     {
-        var list = new System.Collections.Generic.List<DataRank>();
+        var entries = new System.Collections.Generic.List<DataRank>();
         for (var i = 0; i < Names.Length; i++)
             if (!Names[i].text.Equals("Blank") && !Names[i].text.Equals(name))
-                list.Add(new DataRank
+                entries.Add(new DataRank
                 {
                     Name = Names[i].text,
                     Score = int.Parse(Score[i].text)
                 });
 
         Reset();
-        for (var j = 0; j < list.Count; j++)
-        for (var k = j + 1; k < list.Count; k++)
-            if (list[j].Score < list[k].Score)
+        for (var j = 0; j < entries.Count; j++)
+        for (var k = j + 1; k < entries.Count; k++)
+            if (entries[j].Score < entries[k].Score)
             {
-                var value = list[j];
-                list[j] = list[k];
-                list[k] = value;
+                var value = entries[j];
+                entries[j] = entries[k];
+                entries[k] = value;
             }
 
         for (var l = 0; l < Names.Length; l++)
-            if (list.Count > l)
+            if (entries.Count > l)
             {
-                Names[l].text = list[l].Name;
+                Names[l].text = entries[l].Name;
                 Ranks[l].text = (l + 1).ToString();
-                Score[l].text = list[l].Score.ToString();
+                Score[l].text = entries[l].Score.ToString();
             }
     }
 
@@ -106,55 +106,55 @@ public class GamePlayRank : Photon.PunBehaviour
         int scoreValue;
         if (name == null || !int.TryParse(score, out scoreValue)) return;
 
-        var list = new System.Collections.Generic.List<DataRank>();
+        var entries = new System.Collections.Generic.List<DataRank>();
         for (var i = 0; i < Names.Length; i++)
             if (!Names[i].text.Equals("Blank"))
-                list.Add(new DataRank
+                entries.Add(new DataRank
                 {
                     Name = Names[i].text,
                     Score = int.Parse(Score[i].text)
                 });
 
-        var flag = false;
-        for (var j = 0; j < list.Count; j++)
-            if (list[j].Name.Equals(name))
+        var found = false;
+        for (var j = 0; j < entries.Count; j++)
+            if (entries[j].Name.Equals(name))
             {
-                flag = true;
-                if (list[j].Score < scoreValue) list[j].Score = scoreValue;
+                found = true;
+                if (entries[j].Score < scoreValue) entries[j].Score = scoreValue;
             }
 
-        if (!flag)
-            list.Add(new DataRank
+        if (!found)
+            entries.Add(new DataRank
             {
                 Name = name,
                 Score = scoreValue
             });
 
-        for (var k = 0; k < list.Count; k++)
-        for (var l = k + 1; l < list.Count; l++)
-            if (list[k].Score < list[l].Score)
+        for (var k = 0; k < entries.Count; k++)
+        for (var l = k + 1; l < entries.Count; l++)
+            if (entries[k].Score < entries[l].Score)
             {
-                var value = list[k];
-                list[k] = list[l];
-                list[l] = value;
+                var value = entries[k];
+                entries[k] = entries[l];
+                entries[l] = value;
             }
 
-        for (var m = 0; m < list.Count; m++)
+        for (var m = 0; m < entries.Count; m++)
             if (GamePlay.Instance.gameController.gameCharacter != null &&
-                GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.Name.text.Equals(list[m].Name))
+                GamePlay.Instance.gameController.gameCharacter.gameCharacterStatusInfo.Name.text.Equals(entries[m].Name))
             {
-                MyName.text = list[m].Name;
+                MyName.text = entries[m].Name;
                 MyRank.text = (m + 1).ToString();
-                MyScore.text = list[m].Score.ToString();
+                MyScore.text = entries[m].Score.ToString();
                 break;
             }
 
         for (var n = 0; n < Names.Length; n++)
-            if (list.Count > n)
+            if (entries.Count > n)
             {
-                Names[n].text = list[n].Name;
+                Names[n].text = entries[n].Name;
                 Ranks[n].text = (n + 1).ToString();
-                Score[n].text = list[n].Score.ToString();
+                Score[n].text = entries[n].Score.ToString();
             }
     }
 

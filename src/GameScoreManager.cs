@@ -52,15 +52,15 @@ public class GameScoreManager : Singleton<GameScoreManager>
 
     public int CalcGold()
     {
-        var num = (int) ((float) goldCalc_1 + (int) KillCount * (float) goldCalc_2 *
+        var gold = (int) ((float) goldCalc_1 + (int) KillCount * (float) goldCalc_2 *
                          ((int) KillCount * (float) goldCalc_3));
-        var num2 = int.Parse(Singleton<BalanceDataManager>.Instance.GetData("maxRewardGold"));
-        if (num > num2) num = num2;
+        var maxGold = int.Parse(Singleton<BalanceDataManager>.Instance.GetData("maxRewardGold"));
+        if (gold > maxGold) gold = maxGold;
 
         if (KillCount == 0)
-            num = 0;
+            gold = 0;
 
-        return num;
+        return gold;
     }
 
     public void AddScore()
