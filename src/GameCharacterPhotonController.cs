@@ -10,7 +10,7 @@ public class GameCharacterPhotonController : Photon.PunBehaviour {
 	{
 		this.gameObject.name = "GameCharacter_" + photonView.viewID;
 		int type = Convert.ToInt32(photonView.instantiationData [0]);
-		if (type == 1) 
+		if (type == (int)CharacterManager.PlayerType.AI) 
 		{
 			gameCharacter.CurrentPlayerType = GameCharacter.PlayerType.AI;
 		}else
