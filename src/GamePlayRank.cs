@@ -1,6 +1,5 @@
 using System;
 using UniRx;
-using UnityEngine;
 using UnityEngine.UI;
 
 public class GamePlayRank : Photon.PunBehaviour

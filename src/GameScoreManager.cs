@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using TMPro;
 using UnityEngine;
 
 public class GameScoreManager : Singleton<GameScoreManager>

@@ -1,4 +1,3 @@
-using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GameSettingManager : Singleton<GameSettingManager>

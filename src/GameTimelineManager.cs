@@ -1,6 +1,5 @@
 using System;
 using UniRx;
-using UnityEngine;
 
 /// <summary>
 /// Holds the current game phase as a reactive value other code can observe.

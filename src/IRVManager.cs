@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Wraps the reachability verifier; connected means only the NetVerified status.
 /// </summary>

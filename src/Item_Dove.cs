@@ -1,5 +1,4 @@
 using MiniGame;
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
