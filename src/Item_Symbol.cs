@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using JsonFx.Json;
-using CodeStage.AntiCheat.ObscuredTypes;
 using MiniGame;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using ES2Types;
-
-using CodeStage.AntiCheat.ObscuredTypes;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using static DefineType;
 
 /**
  * Scene 컨트롤 클래스

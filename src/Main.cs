@@ -1,8 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
-using DG.Tweening;
-using MiniGame;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Scene hub that holds references to the main-screen panels. Other scripts reach them through

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniGame;
 
 public class Main_Help_Panel : MonoBehaviour 
 {

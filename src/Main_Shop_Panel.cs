@@ -1,8 +1,6 @@
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 
-using DG.Tweening;
-
 /// <summary>
 /// Shop panel toggle that plays the click sound on both open and close.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniGame;
 
 /// <summary>
 /// Start-screen script whose Start and Update have empty bodies.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniGame;
 
 /// <summary>
 /// Shows three other players' nicknames and the local player's own nickname.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// Holds map data as raw JSON text in a serialized string field.

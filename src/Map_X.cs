@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using System.Security.Cryptography;
-
 /// <summary>
 /// Groups the transforms that hold user, mob, item-point and heal-point markers.
 /// </summary>

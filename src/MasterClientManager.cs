@@ -1,11 +1,8 @@
-using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using TMPro;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
 #region Script Releated to Mono

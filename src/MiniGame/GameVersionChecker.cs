@@ -3,8 +3,6 @@ using UnityEngine;
 using JsonFx.Json;
 using MiniGame;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-
 namespace MiniGame
 {
     public class GameVersionChecker : Singleton<GameVersionChecker>

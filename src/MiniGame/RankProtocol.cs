@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
-using TMPro;
-using UnityEngine.UI;
 
 namespace MiniGame
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using TMPro;
-using UnityEngine.UI;
 
 namespace MiniGame
 {
