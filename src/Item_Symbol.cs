@@ -81,15 +81,15 @@ public class Item_Symbol : MonoBehaviour
 	    // before any click.
 	    if (Locked.activeSelf)
 	    {
-		    int haveDiamond								= Singleton<LocalDataManager>.Instance.GetCoin();
+		    int haveCoin								= Singleton<LocalDataManager>.Instance.GetCoin();
 		    // The purchase happens only if coins cover the price. Otherwise the click does nothing
 		    // beyond the sound.
-		    if (haveDiamond >= costData.Symbol.BuyGold)
+		    if (haveCoin >= costData.Symbol.BuyGold)
 		    {
 			    // The item is granted before coins are deducted and before it is equipped. All
 			    // three are local writes, and the server is told only when connected.
 			    Singleton<LocalDataManager>.Instance.UpdateItem(new PData_Item{ItemID = id, Count = 1});
-			    Singleton<LocalDataManager>.Instance.SetCoin(haveDiamond - costData.Symbol.BuyGold);
+			    Singleton<LocalDataManager>.Instance.SetCoin(haveCoin - costData.Symbol.BuyGold);
 			    Singleton<LocalDataManager>.Instance.PutOnFlagItem(id);
 			    img.color										= new Color(1, 1, 1, 1);
 			    Checked.SetActive								(true);

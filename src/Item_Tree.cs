@@ -76,14 +76,14 @@ public class Item_Tree : MonoBehaviour
 	    // The lock's active state is the "not owned" flag set in OnEnable.
 	    if (Locked.activeSelf)
 	    {
-		    int haveDiamond								= Singleton<LocalDataManager>.Instance.GetCoin();
+		    int haveCoin								= Singleton<LocalDataManager>.Instance.GetCoin();
 		    // A purchase needs coins at least equal to BuyGold. With too few coins the click has
 		    // no effect.
-		    if (haveDiamond >= costData.Character.BuyGold)
+		    if (haveCoin >= costData.Character.BuyGold)
 		    {
 			    // Grant, deduct, then equip. The server update is sent only while connected.
 			    Singleton<LocalDataManager>.Instance.UpdateItem(new PData_Item{ItemID = id, Count = 1});
-			    Singleton<LocalDataManager>.Instance.SetCoin(haveDiamond - costData.Character.BuyGold);
+			    Singleton<LocalDataManager>.Instance.SetCoin(haveCoin - costData.Character.BuyGold);
 			    Singleton<LocalDataManager>.Instance.PutOnCharacterItem(id);
 			    img.color										= new Color(1, 1, 1, 1);
 			    Checked.SetActive								(true);

@@ -128,14 +128,14 @@ public class LCSocialShareCamera : MonoBehaviour
         int size_y = (int)((float)Screen.height * TextureScale);
 
 		//  テクスチャサイズを指定する
-		RenderTexture rth = RenderTexture.active;
+		RenderTexture previousActive = RenderTexture.active;
         RenderTexture.active = keepRenderTexture;
 
         KeepScreenshot = new Texture2D(size_x, size_y, TextureFormat.RGB24, false);
         KeepScreenshot.ReadPixels(new Rect(0, 0, size_x, size_y), 0, 0);
         KeepScreenshot.Apply();
 
-		RenderTexture.active = rth;
+		RenderTexture.active = previousActive;
 
         string file = ScreenshotFilePath;
 

@@ -31,7 +31,7 @@ public class LocalizationItem : MonoBehaviour {
 		SetText ();
 	}
 
-	public void SetText( int num )
+	public void SetText( int value )
 	{
 		// Inactive objects are skipped; OnEnable refreshes them later.
 		if ( gameObject.activeInHierarchy ) {
@@ -69,14 +69,14 @@ public class LocalizationItem : MonoBehaviour {
 					t.fontSize = data.Localization_Size;
 					// The font index from the row must be within the fonts array or this throws.
 					t.font = Singleton<LocalizationDataManager>.Instance.fonts [data.Localization_FontIndex];
-					t.text = data.Localization_Data.Replace ( "{0}", num.ToString() );
+					t.text = data.Localization_Data.Replace ( "{0}", value.ToString() );
 
 				} else if ( textMesh != null ) {
 
 					textMesh.Size = data.Localization_Size;
 					textMesh.FontSize = data.Localization_Size;
 					textMesh.FontType = Singleton<LocalizationDataManager>.Instance.fonts [data.Localization_FontIndex];
-					textMesh.Text = data.Localization_Data.Replace ( "{0}", num.ToString() );
+					textMesh.Text = data.Localization_Data.Replace ( "{0}", value.ToString() );
 
 				} else if ( textMeshPro != null ) {
 
@@ -84,14 +84,14 @@ public class LocalizationItem : MonoBehaviour {
 					// TextMeshPro uses the separate tmProFonts array, indexed by the same font
 					// index.
 					textMeshPro.font = Singleton<LocalizationDataManager>.Instance.tmProFonts [data.Localization_FontIndex];
-					textMeshPro.text = data.Localization_Data.Replace ( "{0}", num.ToString() );
+					textMeshPro.text = data.Localization_Data.Replace ( "{0}", value.ToString() );
 
 				}
 			}
 		}
 	}
 
-	public void SetText( int num_1, int num_2 )
+	public void SetText( int first, int second )
 	{
 		if ( gameObject.activeInHierarchy ) {
 			language = Application.systemLanguage;
@@ -124,7 +124,7 @@ public class LocalizationItem : MonoBehaviour {
 					t.font = Singleton<LocalizationDataManager>.Instance.fonts [data.Localization_FontIndex];
 					// "{0}" is replaced first, then "{1}"; a first value that contains "{1}" would
 					// itself be replaced.
-					t.text = data.Localization_Data.Replace ( "{0}", num_1.ToString() ).Replace ( "{1}", num_2.ToString () );
+					t.text = data.Localization_Data.Replace ( "{0}", first.ToString() ).Replace ( "{1}", second.ToString () );
 
 
 				} else if ( textMesh != null ) {
@@ -132,20 +132,20 @@ public class LocalizationItem : MonoBehaviour {
 					textMesh.Size = data.Localization_Size;
 					textMesh.FontSize = data.Localization_Size;
 					textMesh.FontType = Singleton<LocalizationDataManager>.Instance.fonts [data.Localization_FontIndex];
-					textMesh.Text = data.Localization_Data.Replace ( "{0}", num_1.ToString() ).Replace ( "{1}", num_2.ToString () );
+					textMesh.Text = data.Localization_Data.Replace ( "{0}", first.ToString() ).Replace ( "{1}", second.ToString () );
 
 				} else if ( textMeshPro != null ) {
 					
 					textMeshPro.fontSize = data.Localization_Size;
 					textMeshPro.font = Singleton<LocalizationDataManager>.Instance.tmProFonts [data.Localization_FontIndex];
-					textMeshPro.text = data.Localization_Data.Replace ( "{0}", num_1.ToString() ).Replace ( "{1}", num_2.ToString () );
+					textMeshPro.text = data.Localization_Data.Replace ( "{0}", first.ToString() ).Replace ( "{1}", second.ToString () );
 
 				}
 			}
 		}
 	}
 
-	public void SetText( string t1, string t2 )
+	public void SetText( string first, string second )
 	{
 		if ( gameObject.activeInHierarchy ) {
 			language = Application.systemLanguage;
@@ -176,7 +176,7 @@ public class LocalizationItem : MonoBehaviour {
 					
 					t.fontSize = data.Localization_Size;
 					t.font = Singleton<LocalizationDataManager>.Instance.fonts [data.Localization_FontIndex];
-					t.text = data.Localization_Data.Replace ( "{0}", t1.ToString() ).Replace ( "{1}", t2.ToString () );
+					t.text = data.Localization_Data.Replace ( "{0}", first.ToString() ).Replace ( "{1}", second.ToString () );
 
 					
 				} else if ( textMesh != null ) {
@@ -184,14 +184,14 @@ public class LocalizationItem : MonoBehaviour {
 					textMesh.Size = data.Localization_Size;
 					textMesh.FontSize = data.Localization_Size;
 					textMesh.FontType = Singleton<LocalizationDataManager>.Instance.fonts [data.Localization_FontIndex];
-					textMesh.Text = data.Localization_Data.Replace ( "{0}", t1.ToString () ).Replace ( "{1}", t2.ToString () );
+					textMesh.Text = data.Localization_Data.Replace ( "{0}", first.ToString () ).Replace ( "{1}", second.ToString () );
 
 					
 				} else if ( textMeshPro != null ) {
 					
 					textMeshPro.fontSize = data.Localization_Size;
 					textMeshPro.font = Singleton<LocalizationDataManager>.Instance.tmProFonts [data.Localization_FontIndex];
-					textMeshPro.text = data.Localization_Data.Replace ( "{0}", t1.ToString () ).Replace ( "{1}", t2.ToString () );
+					textMeshPro.text = data.Localization_Data.Replace ( "{0}", first.ToString () ).Replace ( "{1}", second.ToString () );
 
 				}
 			}

@@ -73,10 +73,10 @@ public class Main_FreeGold : MonoBehaviour
 		else
 		{
 			// The tick counters are stored as strings and parsed on every check.
-			int currnetOnTick												= Int32.Parse(Main.Instance.adsTickManager.GetData("CurrentOneTickCount"));
-			int currnetDayTick												= Int32.Parse(Main.Instance.adsTickManager.GetData("CurrentDayTickCount"));
+			int currentOneTick												= Int32.Parse(Main.Instance.adsTickManager.GetData("CurrentOneTickCount"));
+			int currentDayTick												= Int32.Parse(Main.Instance.adsTickManager.GetData("CurrentDayTickCount"));
 
-			if (currnetOnTick == 0 && currnetDayTick == 0)
+			if (currentOneTick == 0 && currentDayTick == 0)
 			{
 				Button_Video.SetActive										(false);
 				Button_Video_CoolTime.SetActive								(false);
