@@ -124,8 +124,8 @@ public class LCSocialShareCamera : MonoBehaviour
     {
         if (keepRenderTexture == null) return;
 
-        int size_x = (int)((float)Screen.width * TextureScale);
-        int size_y = (int)((float)Screen.height * TextureScale);
+        int size_x = (int)(Screen.width * TextureScale);
+        int size_y = (int)(Screen.height * TextureScale);
 
 		//  テクスチャサイズを指定する
 		RenderTexture previousActive = RenderTexture.active;
