@@ -146,7 +146,7 @@ public class LCSocialShareUtil
     }
 
     /// <summary>
-    /// These stubs report every share as finished and completed at once, with activity Other and an
+    /// These methods report every share as finished and completed at once, with activity Other and an
     /// empty type string.
     /// </summary>
     public static bool ShareIsFinish()
