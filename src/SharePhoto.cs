@@ -17,7 +17,7 @@ public class SharePhoto : MonoBehaviour
 	public void SetImg()
 	{
 		// Waits two frames so the screenshot file has been written before reading it.
-		Observable.TimerFrame((int)2, (FrameCountType)0).Subscribe<long>(delegate (long _)
+		Observable.TimerFrame(2, FrameCountType.Update).Subscribe<long>(delegate (long _)
 		{
 			this.gameObject.SetActive(true);
 			LCSocialShareCamera.Instance.CheckKeepScreenshot();

@@ -34,7 +34,7 @@ public class Share_PanelPopUp : MonoBehaviour
     public void ShowForce()
     {
         // Two frame delay gives the screenshot file time to be written before it is read.
-        Observable.TimerFrame((int)2, (FrameCountType)0).Subscribe<long>(delegate (long _)
+        Observable.TimerFrame(2, FrameCountType.Update).Subscribe<long>(delegate (long _)
         {
 			this.gameObject.SetActive(true);
 

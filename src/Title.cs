@@ -14,7 +14,7 @@ public class Title : MonoBehaviour
 
 	private void Start()
 	{
-        Observable.TimerFrame((int)2, (FrameCountType)0).Subscribe<long>(delegate (long _)
+        Observable.TimerFrame(2, FrameCountType.Update).Subscribe<long>(delegate (long _)
 		{
 			SceneManager.LoadScene("GameStart" + (string)Singleton<StaticSet>.Instance.SceneName);
 		});
