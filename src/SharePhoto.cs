@@ -21,16 +21,15 @@ public class SharePhoto : MonoBehaviour
 		{
 			this.gameObject.SetActive(true);
 			LCSocialShareCamera.Instance.CheckKeepScreenshot();
-			float num = (float)1;
-			int width = (int)((float)Screen.width * num);
-			int height = (int)((float)Screen.height * num);
+			int width = Screen.width;
+			int height = Screen.height;
 			// Both texture and sprite rect use the screen width for the height, giving a square
 			// crop from the bottom left.
 			Texture2D texture2D = new Texture2D(width, width, TextureFormat.RGB24, false);
 			// ReadAllBytes throws if no screenshot file exists at that path.
 			byte[] data = File.ReadAllBytes(LCSocialShareCamera.Instance.ScreenshotFilePath);
 			texture2D.LoadImage(data);
-			this.img.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)Screen.width, (float)Screen.width), Vector2.zero);
+			this.img.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, Screen.width, Screen.width), Vector2.zero);
 		});
 	}
 }

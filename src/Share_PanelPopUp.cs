@@ -39,15 +39,14 @@ public class Share_PanelPopUp : MonoBehaviour
 			this.gameObject.SetActive(true);
 
 			LCSocialShareCamera.Instance.CheckKeepScreenshot();
-			float num = (float)1;
-			int width = (int)((float)Screen.width * num);
-			int height = (int)((float)Screen.height * num);
+			int width = Screen.width;
+			int height = Screen.height;
 			// The texture is width by width and the sprite rect is square, so only the bottom
 			// square of the screen is shown.
 			Texture2D texture2D = new Texture2D(width, width, TextureFormat.RGB24, false);
 			byte[] data = File.ReadAllBytes(LCSocialShareCamera.Instance.ScreenshotFilePath);
 			texture2D.LoadImage(data);
-			this.image.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)Screen.width, (float)Screen.width), Vector2.zero);
+			this.image.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, Screen.width, Screen.width), Vector2.zero);
 		});
 
     }
