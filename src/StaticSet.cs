@@ -45,7 +45,7 @@ public class StaticSet : Singleton<StaticSet>
     /// </summary>
     void Awake ()
     {
-        if (Singleton<AppSwitch>.Instance.AppID == 23) {
+        if (Singleton<AppSwitch>.Instance.AppID == (int)AppSwitch.AppIDType.MiniGame_12_Android) {
             AppVersion = "1.0.3";
             AppVersionCode = 103;
             AppID = Singleton<AppSwitch>.Instance.AppID;
@@ -64,7 +64,7 @@ public class StaticSet : Singleton<StaticSet>
             CrossPromotionDataVersion = 1;
 
             RewardedCrosspromotionDataVersion = 1;
-        } else if (Singleton<AppSwitch>.Instance.AppID == 24) {
+        } else if (Singleton<AppSwitch>.Instance.AppID == (int)AppSwitch.AppIDType.MiniGame_12_iOS) {
             AppVersion = "1.0.3";
             AppVersionCode = 103;
             AppID = Singleton<AppSwitch>.Instance.AppID;
