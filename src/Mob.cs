@@ -151,11 +151,11 @@ public class Mob : PunBehaviour
         energyController.SetEnergyBar();
     }
 
-    public void Attack(string name, int damage)
+    public void Attack(string targetName, int damage)
     {
         if (photonView.isMine)
         {
-            photonView.RPC("RPC_Attack", PhotonTargets.All, this.gameObject.name, name, damage);
+            photonView.RPC("RPC_Attack", PhotonTargets.All, this.gameObject.name, targetName, damage);
         }
     }
     [PunRPC]
@@ -186,7 +186,7 @@ public class Mob : PunBehaviour
 
     public Collider CheckCollider_AttackRange()
     {
-        Collider go = null;
+        Collider target = null;
 
         Collider[] colls = Physics.OverlapSphere(transform.position, 2.5f * Attack_Range);
 
@@ -216,18 +216,18 @@ public class Mob : PunBehaviour
                 if (colls[i].gameObject.tag.Equals(GameDefine.Tag.Player.ToString()) ||
                     colls[i].gameObject.tag.Equals(GameDefine.Tag.OtherPlayer.ToString()))
                 {
-                    go = colls[i];
+                    target = colls[i];
                     break;
                 }
             }
         }
 
-        return go;
+        return target;
     }
 
     public Collider CheckCollider_FieldOfViewRange()
     {
-        Collider go = null;
+        Collider target = null;
 
         Collider[] colls = Physics.OverlapSphere(transform.position, 2.5f * View_Range);
 
@@ -257,13 +257,13 @@ public class Mob : PunBehaviour
                 if (colls[i].gameObject.tag.Equals(GameDefine.Tag.Player.ToString()) ||
                     colls[i].gameObject.tag.Equals(GameDefine.Tag.OtherPlayer.ToString()))
                 {
-                    go = colls[i];
+                    target = colls[i];
                     break;
                 }
             }
         }
 
-        return go;
+        return target;
     }
 
     [PunRPC]

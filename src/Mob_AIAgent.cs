@@ -26,7 +26,7 @@ public class Mob_AIAgent : MonoBehaviour
     public double CheckTime = 1;
 
     private IDisposable AICheckTimer = Disposable.Empty;
-    private IDisposable ObservableTimer = Disposable.Empty;
+    private IDisposable HeightResetTimer = Disposable.Empty;
     private IDisposable BeShotTimer = Disposable.Empty;
 
     public void StartAI()
@@ -40,9 +40,9 @@ public class Mob_AIAgent : MonoBehaviour
             if(!navMeshAgent.enabled)
             {
                 navMeshAgent.enabled = true;
-                ObservableTimer.Dispose();
-                ObservableTimer = Disposable.Empty;
-                ObservableTimer = Observable.Timer(TimeSpan.FromSeconds(0.1)).Subscribe(x =>
+                HeightResetTimer.Dispose();
+                HeightResetTimer = Disposable.Empty;
+                HeightResetTimer = Observable.Timer(TimeSpan.FromSeconds(0.1)).Subscribe(x =>
                 {
                     mob.transform.localPosition = new Vector3(mob.transform.localPosition.x, 1.0f, mob.transform.localPosition.z);
                 });
@@ -102,8 +102,8 @@ public class Mob_AIAgent : MonoBehaviour
         AICheckTimer.Dispose();
         AICheckTimer = Disposable.Empty;
 
-        ObservableTimer.Dispose();
-        ObservableTimer = Disposable.Empty;
+        HeightResetTimer.Dispose();
+        HeightResetTimer = Disposable.Empty;
 
         if (navMeshAgent.enabled)
         {

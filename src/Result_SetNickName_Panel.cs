@@ -32,8 +32,8 @@ public class Result_SetNickName_Panel : MonoBehaviour
                 inputField_SetNickName.text = inputField_SetNickName.text.Substring (0, 9);
             }
 
-            foreach (char l in inputField_SetNickName.text.ToCharArray ()) {
-                if (!CheckEnglishNumber (l.ToString ())) {
+            foreach (char letter in inputField_SetNickName.text.ToCharArray ()) {
+                if (!CheckEnglishNumber (letter.ToString ())) {
                     inputField_SetNickName.text = string.Empty;
                     break;
                 }

@@ -15,13 +15,13 @@ public class StarPointManager : MonoBehaviour
 
 	public void Make_StarPoint()
 	{
-			bool x_IsTrue = false;
+			bool x_IsFreePos = false;
 			Vector3 x_StarPos = Vector3.zero;
 			// At most 100 picks; after that the last position is used even if taken.
-			int x_DirtyCount = 100;
+			int x_TriesLeft = 100;
 			do
 			{
-				x_IsTrue = true;
+				x_IsFreePos = true;
 
 				x_StarPos = GamePlay.Instance.spawnPointManager.Get_StarPoint_WorldPosition();
 
@@ -31,19 +31,19 @@ public class StarPointManager : MonoBehaviour
 					// forced to 1.
 					if (x_StarPos.Equals(GamePlay.Instance.StarPointPos.GetChild(i).GetComponent<StarPoint>().SpawnPostion))
 					{
-						x_IsTrue = false;
+						x_IsFreePos = false;
 						break;
 					}
 				}
 
-				x_DirtyCount--;
+				x_TriesLeft--;
 
-				if (x_DirtyCount <= 0)
+				if (x_TriesLeft <= 0)
 				{
 					break;
 				}
 			}
-			while (!x_IsTrue);
+			while (!x_IsFreePos);
 
             Transform x_GoTemp = null;
             List<object> instantiateData = new List<object>();

@@ -78,9 +78,9 @@ public class TORDALIO_NetworkManager : Photon.MonoBehaviour
         {
             if(Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
             {
-                foreach(string j in Singleton<GameStartManager>.Instance.ghostData.NickNameList)
+                foreach(string nickName in Singleton<GameStartManager>.Instance.ghostData.NickNameList)
                 {
-                    GamePlay.Instance.aiManager.AddNickName(j);
+                    GamePlay.Instance.aiManager.AddNickName(nickName);
                 }
             }
 
@@ -97,9 +97,9 @@ public class TORDALIO_NetworkManager : Photon.MonoBehaviour
         }
         if (PhotonNetwork.isMasterClient)
         {
-            foreach(string j in Singleton<GameStartManager>.Instance.ghostData.NickNameList)
+            foreach(string nickName in Singleton<GameStartManager>.Instance.ghostData.NickNameList)
             {
-                GamePlay.Instance.aiManager.AddNickName(j);
+                GamePlay.Instance.aiManager.AddNickName(nickName);
             }
             GamePlay.Instance.masterClientManager.CheckObjects_Start();
         }

@@ -16,8 +16,8 @@ public class UnitColorSetting : MonoBehaviour
     public void SetColor()
     {
         // Range upper bound is excluded, so 0 to 3 covers all four colors.
-        int x_Ranom = UnityEngine.Random.Range(0, 4);
-        this.currentColorType = (ColorType)x_Ranom;
+        int x_ColorIndex = UnityEngine.Random.Range(0, 4);
+        this.currentColorType = (ColorType)x_ColorIndex;
     }
 
     public enum ColorType

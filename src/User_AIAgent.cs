@@ -120,22 +120,22 @@ public class User_AIAgent : MonoBehaviour
         // Walk is called before the check, so even a check that finds no enemy changes the
         // character's movement state.
         gameCharacter.Walk();
-        var go = gameCharacter.gameCharacter_AttackManager.Attack_Basic_ForAI();
-        if (go != null)
+        var targetCollider = gameCharacter.gameCharacter_AttackManager.Attack_Basic_ForAI();
+        if (targetCollider != null)
         {
             result = true;
         }
 
         if (result)
         {
-            GameCharacter g = go.gameObject.GetComponent<GameCharacter>();
+            GameCharacter targetCharacter = targetCollider.gameObject.GetComponent<GameCharacter>();
             // A new Player target replacing the current one resets the target state, so the attack
             // manager can reacquire it.
-            if (g != null && gameCharacter.TargetGO != null)
+            if (targetCharacter != null && gameCharacter.TargetGO != null)
             {
-                if (gameCharacter.TargetGO.Equals(g.gameObject) == false)
+                if (gameCharacter.TargetGO.Equals(targetCharacter.gameObject) == false)
                 {
-                    if (g.tag.Equals("Player"))
+                    if (targetCharacter.tag.Equals("Player"))
                     {
                         gameCharacter.CurrentTargetState = GameCharacter.TargetState.None;
                     }
