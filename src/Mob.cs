@@ -3,7 +3,6 @@ using System;
 using UniRx;
 using DG.Tweening;
 using Photon;
-using System.Linq;
 
 #region User script bind
 public class Mob : PunBehaviour

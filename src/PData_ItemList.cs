@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using System.Xml.Serialization;
 using MiniGame;
 
 

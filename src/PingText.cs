@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

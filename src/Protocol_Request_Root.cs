@@ -1,9 +1,5 @@
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-
-using ES2Types;
-
 /** 프로토콜 루트 클래스 */
 public class Protocol_Request_Root  {
 	/// <summary>

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-
-using ES2Types;
-
 
 
 public class Protocol_Response_Root

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Returns random spawn positions from the loaded map's marker lists, flattened to height 1.

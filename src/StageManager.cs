@@ -1,7 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using UniRx;
-using PathologicalGames;
 
 /// <summary>
 /// Stage state with map position and direction; Reset and SetMap_First do nothing yet.
