@@ -13,7 +13,7 @@ public class Share_PanelPopUp : MonoBehaviour
 
 	private string shareUrl = "http://www.sample-studio.example/";
 	private string shareText = "share test";
-	private bool ShareIsFinish;
+	private bool ShareIsPending;
 	private bool ShareIsCompleted;
 	LCSocialShareUtil.ActivityType ShareActivityType = LCSocialShareUtil.ActivityType.Other;
 
@@ -78,19 +78,19 @@ public class Share_PanelPopUp : MonoBehaviour
 	}
 	void ShareStart()
 	{
-		// ShareIsFinish here means waiting for the share to end; Update polls until the util
+		// ShareIsPending here means waiting for the share to end; Update polls until the util
 		// reports it finished.
-		this.ShareIsFinish = true;
+		this.ShareIsPending = true;
 		this.ShareIsCompleted = false;
 	}
 
 	void Update()
 	{
-		if (ShareIsFinish)
+		if (ShareIsPending)
 		{
 			if (LCSocialShareUtil.ShareIsFinish())
 			{
-				ShareIsFinish = false;
+				ShareIsPending = false;
 
 				// Reset to Other first so a share that was cancelled does not keep a stale
 				// activity type.
