@@ -24,7 +24,7 @@ public class Main_Rank_Panel : MonoBehaviour
 	public Scrollbar scrollBar;
 
 	private SmallList<RES_GetRank_Item> rankDataList = new SmallList<RES_GetRank_Item>();
-	private SmallList<RES_GetHallofFame_Item> fameDataList = new SmallList<RES_GetHallofFame_Item>();
+	private SmallList<RES_GetHallofFame_Item> frameDataList = new SmallList<RES_GetHallofFame_Item>();
 
 	public void Start()
     {
@@ -109,13 +109,13 @@ public class Main_Rank_Panel : MonoBehaviour
 	//------------------------------------------
 	public void Show_Frame()
 	{
-		if (fameDataList.Count == 0) {
+		if (frameDataList.Count == 0) {
 			if (Singleton<IRVManager>.Instance.IsConnected ()) {
 				Protocol_GetHallofFame.Request (Protocol_GetHallofFame_Complete);
 			} else {
-				string strFame = Singleton<LocalDataManager>.Instance.GetData("HallofFrameJSON");
-				if(strFame != null) {
-					RES_GetHallofFame data = JsonFx.Json.JsonReader.Deserialize<RES_GetHallofFame>(strFame);
+				string strFrame = Singleton<LocalDataManager>.Instance.GetData("HallofFrameJSON");
+				if(strFrame != null) {
+					RES_GetHallofFame data = JsonFx.Json.JsonReader.Deserialize<RES_GetHallofFame>(strFrame);
 					ScrollView_Fame.Awake_Force();
 					ScrollView_Fame.gameObject.SetActive (true);
 					SetList_Frame (data);
@@ -124,7 +124,7 @@ public class Main_Rank_Panel : MonoBehaviour
 		} else {
 			ScrollView_Fame.Awake_Force();
 			ScrollView_Fame.gameObject.SetActive (true);
-			// Passing null keeps the existing fameDataList and only re-shows the scroller.
+			// Passing null keeps the existing frameDataList and only re-shows the scroller.
 			SetList_Frame (null);
 		}
 	}
@@ -192,10 +192,10 @@ public class Main_Rank_Panel : MonoBehaviour
 	public void SetList_Frame (RES_GetHallofFame rData) {
 		// Null means no new data and the current list is left as it is.
 		if (rData != null) {
-			fameDataList.Clear ();
+			frameDataList.Clear ();
 			if (rData.HallofFameList != null) {
 				foreach (RES_GetHallofFame_Item item in rData.HallofFameList) {
-					fameDataList.Add (item);
+					frameDataList.Add (item);
 				}
 			}
 			ScrollView_Fame.ReloadData ();
@@ -239,7 +239,7 @@ public class Main_Rank_Panel : MonoBehaviour
 		// Frame
 		#region <<IEnhancedScrollerDelegate>>
 		public int GetNumberOfCells (EnhancedScroller scroller) {
-			return Main.Instance.main_Rank_Panel.fameDataList.Count;
+			return Main.Instance.main_Rank_Panel.frameDataList.Count;
 		}
 
 
@@ -251,7 +251,7 @@ public class Main_Rank_Panel : MonoBehaviour
 			RankItem frame = scroller.GetCellView (Main.Instance.main_Rank_Panel.cellViewPrefab) as RankItem;
 			frame.name = "Cell " + dataIndex.ToString ();
 			// Date is shown in the current culture's short date format.
-			frame.SetFrame(Main.Instance.main_Rank_Panel.fameDataList[dataIndex].AchievementDate.ToShortDateString(), Main.Instance.main_Rank_Panel.fameDataList[dataIndex].Rank.ToString(), Main.Instance.main_Rank_Panel.fameDataList[dataIndex].NickName, Main.Instance.main_Rank_Panel.fameDataList[dataIndex].BestScore.ToString(), Main.Instance.main_Rank_Panel.fameDataList[dataIndex].BestKill.ToString ());
+			frame.SetFrame(Main.Instance.main_Rank_Panel.frameDataList[dataIndex].AchievementDate.ToShortDateString(), Main.Instance.main_Rank_Panel.frameDataList[dataIndex].Rank.ToString(), Main.Instance.main_Rank_Panel.frameDataList[dataIndex].NickName, Main.Instance.main_Rank_Panel.frameDataList[dataIndex].BestScore.ToString(), Main.Instance.main_Rank_Panel.frameDataList[dataIndex].BestKill.ToString ());
 			return frame;
 		}
 
