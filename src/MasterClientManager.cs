@@ -113,7 +113,7 @@ public class MasterClientManager : MonoBehaviour
             Transform tr = null;
 
             List<object> datas = new List<object>();
-            datas.Add(1);
+            datas.Add((int)CharacterManager.PlayerType.AI);
             datas.Add(worldPosition);
 
             if (GameStartManager.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
