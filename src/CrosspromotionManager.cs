@@ -97,7 +97,7 @@ public class CrosspromotionManager : Singleton<CrosspromotionManager>
 	{
 		string _PATH = "LocalData_" + AppSwitch.Instance.AppID + ".es?tag=DataCrosspromotion_";
 
-		// Saved with encryption; GetData loads without the encrypt parameter.
+		// Saved with encryption; GetData loads with the same encrypt parameter.
 		ES2.Save<string> (data, _PATH + key + "&encrypt=true");
 	}
 }
