@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 10, 11, 13, 14, 17 and 18: a match begins from the menu's start buttons and ends.</summary>
+/// <summary>A match begins from the menu's start buttons and ends.</summary>
 public class MatchTests : GameTest
 {
 	/// <summary>The program's start, then a start button and the two seconds the match takes to begin.</summary>

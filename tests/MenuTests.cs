@@ -5,7 +5,7 @@ using MiniGame;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-/// <summary>Jobs 1 to 9: the start and the main menu, played through the host's commands.</summary>
+/// <summary>The start and the main menu, played through the host's commands.</summary>
 public class MenuTests : GameTest
 {
 	readonly List<string> served = new List<string> ();

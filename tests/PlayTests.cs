@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12, 15 and 16: a match played through the typed commands, its results and the rating
+/// A match played through the typed commands, its results and the rating
 /// prompt; and the rules they rest on, on the characters and mobs of a running match.
 /// </summary>
 public class PlayTests : GameTest
