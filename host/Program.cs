@@ -12,7 +12,7 @@ public static class Program
 		string url = Environment.GetEnvironmentVariable ("GAME_SERVER_URL") ?? "http://127.0.0.1:5080/";
 		string save = Environment.GetEnvironmentVariable ("GAME_SAVE_DIR") ?? Path.Combine (Environment.CurrentDirectory, "save");
 		var session = new Session (url, save) { Echo = Console.WriteLine };
-		session.Start ();
+		if (!session.Start ()) return 1;
 		Console.WriteLine ("Ready. Commands: screen, click NAME, type NAME TEXT, move X Y, attack on|off, dash on|off, key escape, pause on|off, options METHOD, wait SECONDS, quit");
 		string line;
 		while ((line = Console.ReadLine ()) != null)

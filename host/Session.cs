@@ -34,7 +34,8 @@ public class Session
 		this.saveDir = saveDir;
 	}
 
-	public void Start ()
+	/// <summary>Starts the game; false when a device's first start found no server and stopped.</summary>
+	public bool Start ()
 	{
 		EngineHost.Reset ();
 		Application.LogWriter = Write;
@@ -42,21 +43,24 @@ public class Session
 		NetworkManager.ServerURL = serverUrl;
 		InternetReachabilityVerifier.ServerUrl = serverUrl;
 		Scenes.Register ();
-		if (BalanceDataManager.Instance.GetData ("defaultGold") == null) SignIn ();
+		if (BalanceDataManager.Instance.GetData ("defaultGold") == null && !SignIn ()) return false;
 		SceneManager.LoadScene ("Title");
 		EngineHost.Run (3f);
+		return true;
 	}
 
 	/// <summary>
 	/// The first start parses defaultGold before it logs in, and the bundled tables are hidden, so
-	/// a device with no balance data signs in once through the game's own LoginManager first.
+	/// a device with no balance data signs in once through the game's own LoginManager first; without
+	/// the balance, the start would grant no starting gold, so it stops there.
 	/// </summary>
-	void SignIn ()
+	bool SignIn ()
 	{
 		LoginManager.Instance.FirstCheck ();
 		EngineHost.RunUntil (() => NetworkDataQueue.Instance.Get () == null && !NetworkManager.Instance.IsNetwork, 30f);
-		if (BalanceDataManager.Instance.GetData ("defaultGold") == null)
-			Write ("The game server at " + serverUrl + " did not answer; the first start needs it.");
+		if (BalanceDataManager.Instance.GetData ("defaultGold") != null) return true;
+		Write ("The game server at " + serverUrl + " did not answer; the first start needs it.");
+		return false;
 	}
 
 	void Write (string line)

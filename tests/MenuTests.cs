@@ -27,7 +27,15 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ANewDeviceReachesTheMenuWithTheStartingGoldOnce ()
 	{
-		Game.Start ();
+		// A first start with no server stops before Title, so the next one still grants the gold.
+		int port = Server.Port;
+		Server.Stop ();
+		Assert.False (Game.Start ());
+		Assert.Null (LocalDataManager.Instance.GetData ("FirstCoin"));
+		Server = new GameServer.Server ();
+		Server.Log = served.Add;
+		Server.Start (port);
+		Assert.True (Game.Start ());
 		string screen = Do ("screen");
 		Assert.Contains ("Main/Main_UI/Text_Gold \"1000\"", screen);
 		Assert.Contains ("Main/Main_Panel/Character_10000 ", screen);
@@ -48,7 +56,6 @@ public class MenuTests : GameTest
 		Assert.Contains ("Main/Main_UI/Text_Gold \"0\"", Do ("screen"));
 
 		// A server that no longer knows the device makes it again and signs it in.
-		int port = Server.Port;
 		Server.Stop ();
 		Server = new GameServer.Server ();
 		Server.Start (port);
